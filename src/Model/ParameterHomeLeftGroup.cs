@@ -11,6 +11,11 @@ namespace KwlInbetriebnahme.Model
         public override string Name { get; set; }
 
         /// <summary>
+        /// Groups have no value of their own and show their name.
+        /// </summary>
+        public override string Value { get { return Name; } }
+
+        /// <summary>
         /// Reads always give true, so the group is always visible. Assigned values are discarded.
         /// </summary>
         public bool IsVisible

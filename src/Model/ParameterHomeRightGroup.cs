@@ -13,6 +13,11 @@ namespace KwlInbetriebnahme.Model
         #region IParameter
         public override string Name { get; set; }
 
+        /// <summary>
+        /// Groups have no value of their own and show their name.
+        /// </summary>
+        public override string Value { get { return Name; } }
+
         public string IconPath { get; set; }
         #endregion
     }

@@ -25,6 +25,14 @@ namespace KwlInbetriebnahme.Model
          get;
          set;
       }
+
+      /// <summary>
+      /// The root has no value of its own and shows its name, as a group does.
+      /// </summary>
+      public override string Value
+      {
+         get { return Name; }
+      }
    }
 
    /// <summary>

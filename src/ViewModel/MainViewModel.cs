@@ -111,7 +111,7 @@ namespace KwlInbetriebnahme.ViewModel
             set
             {
                 _FactoryProgressMax = value;
-                OnPropertyChanged("ProgressMax");
+                OnPropertyChanged("FactoryProgressMax");
             }
         }
         public uint FactoryProgressState
@@ -1671,7 +1671,7 @@ namespace KwlInbetriebnahme.ViewModel
 
                             else if (SelectedParameter.GetType() == typeof(ParameterTime))
                             {
-                                ((ParameterTime)SelectedParameter).SelectedTime = DateTime.Now.TimeOfDay;
+                                ((ParameterTime)EditParameter).SelectedTime = DateTime.Now.TimeOfDay;
                                 // Preselected with the clock time of this PC.
                                 ViewStack.Push(new ParameterTimeEditViewTypeViewModel { Parameter = SelectedParameter });
                             }
@@ -2052,6 +2052,8 @@ namespace KwlInbetriebnahme.ViewModel
                             KwlModel = Model.Model.ReadFromDir("KWL_Content_FR");
                             break;
                     }
+                    ActiveConnectedDevice = ConnectedKwl;
+
                     // Documentation entries from "Documents" are added after the content is
                     // loaded.
                     KwlModel = Model.Model.AddDokumentationParameter(KwlModel, "Documents");
@@ -2108,6 +2110,7 @@ namespace KwlInbetriebnahme.ViewModel
                             KwlModel = Model.Model.ReadFromDir("DLZO_Content_FR");
                             break;
                     }
+                    ActiveConnectedDevice = ConnectedDlzo;
 
                     KwlModel = Model.Model.AddDokumentationParameter(KwlModel, "Documents");
                     KwlInputSerial = "";

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using KwlInbetriebnahme.UIServices;
-using System.Windows.Controls.DataVisualization.Charting;
 
 
 namespace KwlInbetriebnahme.Views

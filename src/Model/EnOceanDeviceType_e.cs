@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using HERMES.Interface;
+using KwlInbetriebnahme.Generic;
+
+namespace KwlInbetriebnahme.Model
+{
+    public enum EnOceanDeviceType_e
+    {
+        ENOCEAN_DEVICE_UNKNOWN0,
+        ENOCEAN_DEVICE_CO2,
+        ENOCEAN_DEVICE_RF,
+        ENOCEAN_DEVICE_VOC,
+        ENOCEAN_DEVICE_TASTER,
+        ENOCEAN_DEVICE_TEMPERATUR,
+        ENOCEAN_DEVICE_UNKNOWN6
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using HERMES.Interface;
+using KwlInbetriebnahme.Generic;
+
+namespace KwlInbetriebnahme.Model
+{
+    [Serializable]
+    public class ParameterCodeInput : EditableParameterBase
+    {
+        public override string Name { get; set; }
+        public override string Value { get { return RawValue; } }
+        public bool IsServiceModeEnabled { get; set; }
+        public bool IsOemModeEnabled { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+using HERMES.Interface;
+using KwlInbetriebnahme.Generic;
+
+namespace KwlInbetriebnahme.Model
+{
+    [Serializable]
+    public class ParameterDataset : ParameterMultiState
+    {
+    }
+}

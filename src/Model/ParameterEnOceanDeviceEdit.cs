@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using HERMES.Interface;
+using KwlInbetriebnahme.Generic;
+
+namespace KwlInbetriebnahme.Model
+{
+    [Serializable]
+    public class ParameterEnOceanDeviceEdit : EditableParameterBase
+    {
+        public override string Name { get; set; }
+        public override string Value { get { return RawValue; } }
+        public string ParameterCommand { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using HERMES.Interface;
+using KwlInbetriebnahme.Generic;
+
+namespace KwlInbetriebnahme.Model
+{
+    [Serializable]
+    public class ParameterSchalttest : EditableParameterBase
+    {
+        public override string Name { get; set; }
+        public override string Value { get { return RawValue; } }
+        public bool CanSwitchState()
+        {
+            return false;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using HERMES.Interface;
+using KwlInbetriebnahme.Generic;
+
+namespace KwlInbetriebnahme.Model
+{
+    [Serializable]
+    public class ParameterTime : EditableParameterBase
+    {
+        public override string Name { get; set; }
+        public override string Value { get { return RawValue; } }
+        public TimeSpan SelectedTime { get; set; }
+    }
+}

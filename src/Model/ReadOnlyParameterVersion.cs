@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using HERMES.Interface;
+using KwlInbetriebnahme.Generic;
+
+namespace KwlInbetriebnahme.Model
+{
+    [Serializable]
+    public class ReadOnlyParameterVersion : ReadOnlyParameterBase
+    {
+        public override string Name { get; set; }
+        public override string Value { get { return RawValue; } }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using HERMES.Interface;
+using KwlInbetriebnahme.Generic;
+
+namespace KwlInbetriebnahme.Model
+{
+    public enum SensorBenennung_e
+    {
+        SENSOR_1,
+        SENSOR_2,
+        SENSOR_3,
+        SENSOR_4,
+        SENSOR_BAD,
+        SENSOR_WC,
+        SENSOR_KINDERZIMMER,
+        SENSOR_KUECHE,
+        SENSOR_SCHLAFZIMMER,
+        SENSOR_WOHNZIMMER,
+        SENSOR_ZONE1,
+        SENSOR_ZONE2
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace KwlInbetriebnahme.UIServices
+{
+    public static class LocalValueEditBehavior
+    {
+    }
+}
