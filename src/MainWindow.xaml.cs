@@ -15,6 +15,7 @@ namespace KwlInbetriebnahme
 			// while loading.
 			App.Instance.ChangeLanguage(App.AppLanguages.DEUTSCH);
 			this.InitializeComponent();
+			this.DataContext = new ViewModel.MainViewModel();
 			this.Title = "WS 75 Inbetriebnahme";
 		}
 	}
