@@ -238,11 +238,45 @@ namespace KwlInbetriebnahme.Model
         #region Factory settings
 
         /// <summary>
-        /// Uploads the factory dataset and then the serial to the unit.
+        /// Uploads the factory dataset and then the serial (parameter 94) to the unit and stores
+        /// them to flash and NVRAM. Progress is raised after each write, one step per value and one
+        /// for the serial; the last report carries UPDATE_STATE_DONE, or UPDATE_STATE_FAILED when
+        /// a write or store fails (the upload stops there).
         /// </summary>
         public void UploadFactorySettings(KwlDataset.ExportDataStructure dataset, string serial)
         {
-            throw new NotImplementedException();
+            Action<FactorySettingsUpdateProgress> report = delegate(FactorySettingsUpdateProgress sender)
+            {
+                EventHandler handler = OnFactoryDatasetUploadProgressChange;
+                if (handler != null)
+                    handler(sender, EventArgs.Empty);
+            };
+
+            FactorySettingsUpdateProgress progress = new FactorySettingsUpdateProgress();
+            progress.Progress = new FactorySettingsUpdateProgress.ProgressValues { Minimum = 0, Maximum = dataset.Werte.Count + 1, Value = 0 };
+            progress.State = FactorySettingsUpdateState_e.UPDATE_STATE_RUNNING;
+            report(progress);
+
+            try
+            {
+                foreach (KwlDataset.DatasetValue value in dataset.Werte)
+                {
+                    _device.Parameters[value.ParaId].WriteToDevice(value.Value, value.SubId);
+                    progress.Progress.Value++;
+                    report(progress);
+                }
+
+                _device.Parameters[(ushort)94].WriteToDevice(serial, 0);
+                progress.Progress.Value++;
+                _device.StoreToFlash();
+                _device.StoreToNvRam();
+                progress.State = FactorySettingsUpdateState_e.UPDATE_STATE_DONE;
+            }
+            catch (Exception)
+            {
+                progress.State = FactorySettingsUpdateState_e.UPDATE_STATE_FAILED;
+            }
+            report(progress);
         }
 
         #endregion
