@@ -5,6 +5,9 @@ using KwlInbetriebnahme.Generic;
 
 namespace KwlInbetriebnahme.Model
 {
+    /// <summary>
+    /// EnOcean device type codes 0..6, two per byte of parameter 995; 0 and 6 name no known type.
+    /// </summary>
     public enum EnOceanDeviceType_e
     {
         ENOCEAN_DEVICE_UNKNOWN0,

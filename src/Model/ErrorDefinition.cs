@@ -1,10 +1,11 @@
 using System;
-using System.Collections.Generic;
-using HERMES.Interface;
-using KwlInbetriebnahme.Generic;
 
 namespace KwlInbetriebnahme.Model
 {
+    /// <summary>
+    /// One known error of the unit: its number and sub-number as the unit reports them, and the
+    /// text shown for it.
+    /// </summary>
     [Serializable]
     public class ErrorDefinition
     {

@@ -1,14 +1,15 @@
 using System;
-using System.Collections.Generic;
-using HERMES.Interface;
-using KwlInbetriebnahme.Generic;
 
 namespace KwlInbetriebnahme.Model
 {
+    /// <summary>
+    /// A text the unit reports, shown as it is read.
+    /// </summary>
     [Serializable]
     public class ReadOnlyParameterString : ReadOnlyParameterBase
     {
         public override string Name { get; set; }
+
         public override string Value { get { return RawValue; } }
     }
 }

@@ -5,6 +5,9 @@ using KwlInbetriebnahme.Generic;
 
 namespace KwlInbetriebnahme.Model
 {
+    /// <summary>
+    /// Room names the unit keeps per sensor slot; the codes run 0..11 in this order.
+    /// </summary>
     public enum SensorBenennung_e
     {
         SENSOR_1,

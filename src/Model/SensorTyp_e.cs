@@ -5,6 +5,10 @@ using KwlInbetriebnahme.Generic;
 
 namespace KwlInbetriebnahme.Model
 {
+    /// <summary>
+    /// Sensor type codes the unit reports per sensor slot (ReadOnlyParameterVirtual,
+    /// ParameterVirtualGroup); the combined types are those of the Duo sensors.
+    /// </summary>
     public enum SensorTyp_e
     {
         SENSOR_TYP_NONE,
