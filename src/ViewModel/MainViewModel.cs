@@ -538,10 +538,9 @@ namespace KwlInbetriebnahme.ViewModel
 
         /// <summary>
         /// Built on first read and cached until the setter is given null. The list holds the
-        /// visible non-group entries whose GroupId equals the selected GroupId. It also holds every
-        /// visible entry whose BaseGroupId equals that GroupId, whatever its type, because
-        /// &amp;&amp; binds tighter than ||. IsElementVisible is read only while the list is built,
-        /// so a change in visibility shows only after the cache is cleared. With no selection an
+        /// visible non-group entries whose GroupId or BaseGroupId equals the selected GroupId; the
+        /// sub-groups are listed by ParameterGroupsParameter. IsElementVisible is read only while
+        /// the list is built, so a change in visibility shows only after the cache is cleared. With no selection an
         /// empty list is cached and stays until it is cleared.
         /// </summary>
         public BindingList<ParameterBase> ChildrenOfSelectedParameter
@@ -555,12 +554,11 @@ namespace KwlInbetriebnahme.ViewModel
                     if (SelectedParameter != null)
                     {
                         foreach (ParameterBase par in
-                            KwlModel.CompleteParameterList.Where(x => x.GroupId == SelectedParameter.GroupId
+                            KwlModel.CompleteParameterList.Where(x => (x.GroupId == SelectedParameter.GroupId || x.BaseGroupId == SelectedParameter.GroupId)
                                                                      && (x.GetType() != typeof(ParameterGroup))
                                                                      && (x.GetType() != typeof(ParameterVirtualGroup))
                                                                      && (x.GetType() != typeof(ParameterGroupWithMsgAndAction))
-                                                                     && (x.GetType() != typeof(ParameterGroupWithEnterMsgIfDisabled)) 
-                                                || x.BaseGroupId == SelectedParameter.GroupId))
+                                                                     && (x.GetType() != typeof(ParameterGroupWithEnterMsgIfDisabled))))
                         {
                             if (par.IsElementVisible)
                                 _childrenOfSelectedParameter.Add(par);
