@@ -5,6 +5,10 @@ using KwlInbetriebnahme.Generic;
 
 namespace KwlInbetriebnahme.Model
 {
+    /// <summary>
+    /// Shows the chosen day of the weekly schedule (see ParameterScheduleEdit) as a plot; writes
+    /// nothing.
+    /// </summary>
     [Serializable]
     public class ParameterScheduleShow : ParameterScheduleEdit
     {

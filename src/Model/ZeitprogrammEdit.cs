@@ -54,8 +54,9 @@ namespace KwlInbetriebnahme.Model
 
         /// <summary>
         /// Writes the key of the last state set through SelectedParameterState as the fan level of
-        /// the selected segment. That state must have been set first. A key that is not numeric
-        /// leaves the segment unchanged, and a time selection changes nothing.
+        /// the selected segment; setting SelectedElementType starts it at the segment's level. A
+        /// key that is not numeric leaves the segment unchanged, and a time selection changes
+        /// nothing.
         /// </summary>
         public void SetzeLuftstufeImZeitprogramm()
         {
@@ -99,7 +100,21 @@ namespace KwlInbetriebnahme.Model
         }
         public bool[] AuswahlTage { get; set; }
         public bool[] AuswahlTargetTage { get; set; }
-        public ZpSelectedElementType SelectedElementType { get; set; }
+        private ZpSelectedElementType _selectedElementType;
+        /// <summary>
+        /// Setting it also starts the time and the level choice at the element's current value, so
+        /// OK without a change keeps the segment as it is.
+        /// </summary>
+        public ZpSelectedElementType SelectedElementType
+        {
+            get { return _selectedElementType; }
+            set
+            {
+                _selectedElementType = value;
+                _selectedTime = SelectedTime;
+                _selectedParameterState = SelectedParameterState;
+            }
+        }
 
         /// <summary>
         /// Text of the selected start or end time. For a fan level selection this is an empty
