@@ -1,15 +1,34 @@
 using System;
 using System.Collections.Generic;
+using System.Xml.Serialization;
 using HERMES.Interface;
 using KwlInbetriebnahme.Generic;
 
 namespace KwlInbetriebnahme.Model
 {
+    /// <summary>
+    /// Sets the unit's clock time. The parameter holds date and time as ReadOnlyParameterDatumUhrzeit
+    /// reads them: sub-ids 0..4 are year, month, day, hour and minute.
+    /// </summary>
     [Serializable]
     public class ParameterTime : EditableParameterBase
     {
         public override string Name { get; set; }
         public override string Value { get { return RawValue; } }
+
+        /// <summary>
+        /// Time chosen in the edit view; ChangeView "Edit" preselects the PC's time.
+        /// </summary>
+        [XmlIgnore]
         public TimeSpan SelectedTime { get; set; }
+
+        /// <summary>
+        /// Writes hour (sub-id 3) and minute (sub-id 4); the date sub-ids stay as they are.
+        /// </summary>
+        public override void WriteToDevice(Device dev)
+        {
+            dev.Parameters[ParaId].WriteToDevice<UInt16>((UInt16)SelectedTime.Hours, 3);
+            dev.Parameters[ParaId].WriteToDevice<UInt16>((UInt16)SelectedTime.Minutes, 4);
+        }
     }
 }

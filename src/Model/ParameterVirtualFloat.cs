@@ -5,6 +5,10 @@ using KwlInbetriebnahme.Generic;
 
 namespace KwlInbetriebnahme.Model
 {
+    /// <summary>
+    /// Number edited only with − / + (steps of Increment within MinValue..MaxValue); OK writes
+    /// RawValue.
+    /// </summary>
     [Serializable]
     public class ParameterVirtualFloat : EditableParameterBase
     {

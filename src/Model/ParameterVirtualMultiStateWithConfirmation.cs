@@ -5,9 +5,21 @@ using KwlInbetriebnahme.Generic;
 
 namespace KwlInbetriebnahme.Model
 {
+    /// <summary>
+    /// Virtual multi-state whose choice (any key but "0") is confirmed on a message before it is
+    /// written. ActualMessage always returns ConfirmMessage and ignores assignments.
+    /// </summary>
     [Serializable]
     public class ParameterVirtualMultiStateWithConfirmation : ParameterVirtualMultiState
     {
-        public string ActualMessage { get; set; }
+        /// <summary>
+        /// Confirmation text from the content.
+        /// </summary>
+        public string ConfirmMessage { get; set; }
+
+        /// <summary>
+        /// Text the message view shows.
+        /// </summary>
+        public string ActualMessage { get { return ConfirmMessage; } set { } }
     }
 }
