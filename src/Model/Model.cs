@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using System.Xml.Serialization;
 using HERMES.Interface;
@@ -226,11 +227,50 @@ namespace KwlInbetriebnahme.Model
         #region Commissioning document
 
         /// <summary>
-        /// Writes the commissioning protocol of the document entry.
+        /// Writes the commissioning protocol of the document entry as a text file named by the
+        /// unit's serial (parameter 94) and the time, in the folder Inbetriebnahmeprotokolle beside
+        /// the program: date, serial, project, planner, installer, customer and notes, then the name
+        /// and value of every menu entry that is not ExcludedFromProtocoll.
         /// </summary>
         public void CreateInstallationDokument(ParameterBase param)
         {
-            throw new NotImplementedException();
+            ParameterInbetriebnahmeAbschluss dokument = (ParameterInbetriebnahmeAbschluss)param;
+            DateTime now = DateTime.Now;
+            string serial = _device.Parameters[94].RawValue();
+
+            StringBuilder text = new StringBuilder();
+            text.AppendLine("Inbetriebnahmeprotokoll");
+            text.AppendLine("Datum: " + now.ToString("dd.MM.yyyy HH:mm"));
+            text.AppendLine("Seriennummer: " + serial);
+            text.AppendLine();
+            text.AppendLine("Projekt");
+            text.AppendLine("Bezeichnung: " + dokument.Projekt.Bezeichnung);
+            text.AppendLine("Nummer: " + dokument.Projekt.Nummer);
+            string[] titles = { "Planer", "Installateur", "Kunde" };
+            InbetriebnameInfoElements[] infos = { dokument.Planer, dokument.Installateur, dokument.Kunde };
+            for (int i = 0; i < infos.Length; i++)
+            {
+                text.AppendLine();
+                text.AppendLine(titles[i]);
+                text.AppendLine("Firma: " + infos[i].Firma);
+                text.AppendLine("Name: " + infos[i].Vorname + " " + infos[i].Name);
+                text.AppendLine("Straße: " + infos[i].Straße);
+                text.AppendLine("PLZ/Ort: " + infos[i].PlzOrt);
+                text.AppendLine("Land: " + infos[i].Land);
+                text.AppendLine("Telefon: " + infos[i].Telefon);
+                text.AppendLine("E-Mail: " + infos[i].eMail);
+            }
+            text.AppendLine();
+            text.AppendLine("Notizen");
+            text.AppendLine(dokument.Notizen);
+            text.AppendLine();
+            text.AppendLine("Einstellungen");
+            foreach (ParameterBase parameter in CompleteParameterList.Where(x => !x.ExcludedFromProtocoll))
+                text.AppendLine(parameter.Name + ": " + parameter.Value);
+
+            string folder = ProgramPath("Inbetriebnahmeprotokolle");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, serial + "_" + now.ToString("yyyy-MM-dd_HH-mm-ss") + ".txt"), text.ToString(), Encoding.UTF8);
         }
 
         #endregion
