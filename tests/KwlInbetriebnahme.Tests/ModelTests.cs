@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using HERMES.Interface;
+using KwlInbetriebnahme.Model;
+using Xunit;
+using KwlModel = KwlInbetriebnahme.Model.Model;
+
+namespace KwlInbetriebnahme.Tests
+{
+    public class ModelTests
+    {
+        /// <summary>
+        /// Connects the model to the simulated KWL unit as MainViewModel.Connect does.
+        /// </summary>
+        private static Device Connect(KwlModel model)
+        {
+            HERMESParaInterface hermes = new HERMESParaInterface();
+            hermes.UsbLookForDevices(0x1252, -1);
+            Device dev = hermes.Devices[0];
+            model.Initialize(hermes, dev);
+            return dev;
+        }
+
+        private static bool IsGroup(ParameterBase p)
+        {
+            return p.IsVirtualGroup || p is ParameterGroup || p is ParameterVirtualGroup
+                || p is ParameterHomeLeftGroup || p is ParameterHomeRightGroup;
+        }
+
+        [Theory]
+        [InlineData("KWL_Content_DE", true)]
+        [InlineData("DLZ-K_UserInterface.content", false)]
+        [InlineData("DLZO_Content_DE", true)]
+        public void ShippedContentLoadsWithHomeListsAndOneGroupIdPerGroup(string name, bool isDir)
+        {
+            KwlModel model = isDir ? KwlModel.ReadFromDir(name) : KwlModel.ReadFromFile(name);
+            List<ParameterBase> all = model.CompleteParameterList;
+
+            Assert.Contains(all, p => p.BaseGroupId == 1);
+            Assert.Contains(all, p => p.BaseGroupId == 2);
+            List<ushort> groupIds = all.Where(IsGroup).Select(p => p.GroupId).ToList();
+            Assert.Equal(groupIds.Count, groupIds.Distinct().Count());
+            Assert.DoesNotContain(groupIds, id => id <= 2);
+            // Every entry sits in a group, and every sub-group under home or a group.
+            Assert.All(all, p => Assert.Contains(p.GroupId, groupIds));
+            Assert.All(all, p => Assert.True(p.BaseGroupId <= 2 || groupIds.Contains(p.BaseGroupId), p.Name));
+        }
+
+        [Fact]
+        public void KwlContentHoldsEveryParameterTypeAndReadsOnlyIdsTheUnitHas()
+        {
+            KwlModel model = KwlModel.ReadFromDir("KWL_Content_DE");
+            HERMESParaInterface hermes = new HERMESParaInterface();
+            hermes.UsbLookForDevices(0x1252, -1);
+            Device dev = hermes.Devices[0];
+
+            IEnumerable<Type> types = typeof(ParameterBase).GetCustomAttributes(typeof(System.Xml.Serialization.XmlIncludeAttribute), false)
+                .Select(a => ((System.Xml.Serialization.XmlIncludeAttribute)a).Type)
+                .Where(t => !t.IsAbstract && t != typeof(RootParameter));
+            Assert.All(types, t => Assert.Contains(model.CompleteParameterList, p => p.GetType() == t));
+
+            foreach (ParameterBase p in model.CompleteParameterList)
+            {
+                List<ushort> ids = p.GetType().GetProperties()
+                    .Where(x => x.PropertyType == typeof(ushort) && (x.Name.EndsWith("ParaId") || x.Name.StartsWith("EnOcean") || x.Name.StartsWith("ErrorStack")))
+                    .Select(x => (ushort)x.GetValue(p)).ToList();
+                ids.AddRange(p.VisibilityDependency.Concat(p.EnabledDependency).Concat(p.EnabledStyleDependency)
+                    .Where(d => d.ParameterOperation != null).Select(d => d.ParameterOperation.ParaId));
+                ParameterGroupWithMsgAndAction actions = p as ParameterGroupWithMsgAndAction;
+                if (actions != null)
+                    ids.AddRange(new[] { actions.ActionOnEnter, actions.ActionOnLeave }.Select(a => ushort.Parse(a.ParaId)));
+                ParameterMultiStateWithEnterMsg withMsg = p as ParameterMultiStateWithEnterMsg;
+                if (withMsg != null && withMsg.MessageDependency != null)
+                    ids.Add(ushort.Parse(withMsg.MessageDependency.ParaId));
+
+                foreach (ushort id in ids.Where(id => id != 0))
+                    Assert.True(dev.ParameterExists(id), p.Name + " reads " + id);
+            }
+        }
+
+        [Fact]
+        public void CrawlReadsValuesAndShowsServiceEntriesOnceTheServiceCodeIsWritten()
+        {
+            KwlModel model = KwlModel.ReadFromDir("KWL_Content_DE");
+            Connect(model);
+            List<ParameterBase> service = model.CompleteParameterList
+                .Where(p => p.VisibilityDependency.Any(d => d.Identifier == "ServiceMode")).ToList();
+            ParameterBase plain = model.CompleteParameterList.First(p => p.Name == "Bypassbetrieb");
+            Assert.NotEmpty(service);
+
+            Assert.True(model.CrawlParameters());
+
+            Assert.All(service, p => Assert.False(p.IsElementVisible, p.Name));
+            Assert.True(plain.IsElementVisible);
+            Assert.Equal("15.03.26    09:05", model.CompleteParameterList.OfType<ReadOnlyParameterDatumUhrzeit>().First().RawValue);
+
+            // OK on the code view writes a copy whose code unlocked service mode.
+            ParameterCodeInput code = (ParameterCodeInput)model.CompleteParameterList.OfType<ParameterCodeInput>().Single().ShallowCopy();
+            code.IsServiceModeEnabled = true;
+            model.WriteParameterToDevice(code);
+            model.CrawlParameters();
+
+            Assert.All(service, p => Assert.True(p.IsElementVisible, p.Name));
+        }
+
+        [Fact]
+        public void WritingAMultiStateChangesTheUnitValueAtItsSubIdAndStoresAreSent()
+        {
+            KwlModel model = KwlModel.ReadFromDir("KWL_Content_DE");
+            Device dev = Connect(model);
+            ParameterMultiState room = model.CompleteParameterList.OfType<ParameterMultiState>().Single(p => p.Name == "Raum" && p.SubId == 1);
+            ParameterMultiState edit = (ParameterMultiState)room.ShallowCopy();
+            edit.RawValue = edit.ParameterStates.Single(s => s.Value == "Küche").Key;
+
+            model.WriteParameterToDevice(edit);
+            model.StoreParameterToFlash();
+            model.StoreParameterToNVRam();
+
+            Assert.Equal("7", dev.Parameters[room.ParaId].RawValue(1));
+            Assert.Equal("9", dev.Parameters[room.ParaId].RawValue(0));
+            Assert.Equal(1, dev.FlashStoreCount);
+            Assert.Equal(1, dev.NvRamStoreCount);
+        }
+
+        [Fact]
+        public void UnpluggingTheUnitRaisesConnectionLostOnce()
+        {
+            KwlModel model = new KwlModel();
+            model.CompleteParameterList.Add(new ParameterGroup { Name = "Gruppe", GroupId = 10, BaseGroupId = 1 });
+            int raised = 0;
+            ManualResetEventSlim lost = new ManualResetEventSlim();
+            model.OnDeviceConnectionLost = (s, e) => { Interlocked.Increment(ref raised); lost.Set(); };
+            Device dev = Connect(model);
+
+            dev.Unplug();
+
+            Assert.True(lost.Wait(TimeSpan.FromSeconds(10)));
+            Assert.False(model.CrawlParameters());
+            Assert.Equal(1, raised);
+        }
+
+        [Fact]
+        public void DocumentationEntriesAppearForTheFilesOfTheFolder()
+        {
+            KwlModel model = KwlModel.ReadFromDir("KWL_Content_DE");
+            int before = model.CompleteParameterList.Count;
+            int maxGroupId = model.CompleteParameterList.Max(p => p.GroupId);
+
+            KwlModel.AddDokumentationParameter(model, "Documents");
+
+            ParameterBase group = model.CompleteParameterList[before];
+            Assert.IsType<ParameterGroup>(group);
+            Assert.Equal(2, group.BaseGroupId);
+            Assert.Equal(maxGroupId + 1, group.GroupId);
+            List<ParameterVirtualMultiState> docs = model.CompleteParameterList.Skip(before + 1).Cast<ParameterVirtualMultiState>().ToList();
+            string[] files = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Documents"));
+            Assert.NotEmpty(files);
+            Assert.Equal(files.OrderBy(f => f, StringComparer.Ordinal), docs.Select(d => d.RawValue));
+            Assert.All(docs, d =>
+            {
+                Assert.Equal("Anleitung", d.Identifier);
+                Assert.Equal(group.GroupId, d.GroupId);
+                Assert.Equal(d.RawValue, d.ParameterStates.Single().Key);
+            });
+
+            int count = model.CompleteParameterList.Count;
+            KwlModel.AddDokumentationParameter(model, "KeinOrdner");
+            Assert.Equal(count, model.CompleteParameterList.Count);
+        }
+    }
+}
