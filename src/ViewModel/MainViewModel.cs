@@ -538,8 +538,8 @@ namespace KwlInbetriebnahme.ViewModel
 
         /// <summary>
         /// Built on first read and cached until the setter is given null. The list holds the
-        /// visible non-group entries whose GroupId or BaseGroupId equals the selected GroupId; the
-        /// sub-groups are listed by ParameterGroupsParameter. IsElementVisible is read only while
+        /// visible non-group entries whose GroupId or BaseGroupId equals the selected GroupId, so a
+        /// group never lists itself; the sub-groups are listed by ParameterGroupsParameter. IsElementVisible is read only while
         /// the list is built, so a change in visibility shows only after the cache is cleared. With
         /// no selection an empty list is cached and stays until it is cleared.
         /// </summary>
@@ -558,7 +558,10 @@ namespace KwlInbetriebnahme.ViewModel
                                                                      && (x.GetType() != typeof(ParameterGroup))
                                                                      && (x.GetType() != typeof(ParameterVirtualGroup))
                                                                      && (x.GetType() != typeof(ParameterGroupWithMsgAndAction))
-                                                                     && (x.GetType() != typeof(ParameterGroupWithEnterMsgIfDisabled))))
+                                                                     && (x.GetType() != typeof(ParameterGroupWithEnterMsgIfDisabled))
+                                                                     && (x.GetType() != typeof(ParameterHomeLeftGroup))
+                                                                     && (x.GetType() != typeof(ParameterHomeRightGroup))
+                                                                     && !x.IsVirtualGroup))
                         {
                             if (par.IsElementVisible)
                                 _childrenOfSelectedParameter.Add(par);
