@@ -539,9 +539,10 @@ namespace KwlInbetriebnahme.ViewModel
         /// <summary>
         /// Built on first read and cached until the setter is given null. The list holds the
         /// visible non-group entries whose GroupId or BaseGroupId equals the selected GroupId, so a
-        /// group never lists itself; the sub-groups are listed by ParameterGroupsParameter. IsElementVisible is read only while
-        /// the list is built, so a change in visibility shows only after the cache is cleared. With
-        /// no selection an empty list is cached and stays until it is cleared.
+        /// group never lists itself; the sub-groups are listed by ParameterGroupsParameter.
+        /// IsElementVisible is read only while the list is built, so a change in visibility shows
+        /// only after the cache is cleared. With no selection an empty list is cached and stays
+        /// until it is cleared.
         /// </summary>
         public BindingList<ParameterBase> ChildrenOfSelectedParameter
         {
