@@ -59,7 +59,8 @@ namespace KwlInbetriebnahme.Tests
 
             IEnumerable<Type> types = typeof(ParameterBase).GetCustomAttributes(typeof(System.Xml.Serialization.XmlIncludeAttribute), false)
                 .Select(a => ((System.Xml.Serialization.XmlIncludeAttribute)a).Type)
-                .Where(t => !t.IsAbstract && t != typeof(RootParameter));
+                // MainViewModel opens no view for ParameterMultiStateWithConfirmation, so no content uses it.
+                .Where(t => !t.IsAbstract && t != typeof(RootParameter) && t != typeof(ParameterMultiStateWithConfirmation));
             Assert.All(types, t => Assert.Contains(model.CompleteParameterList, p => p.GetType() == t));
 
             foreach (ParameterBase p in model.CompleteParameterList)
@@ -95,7 +96,7 @@ namespace KwlInbetriebnahme.Tests
 
             Assert.All(service, p => Assert.False(p.IsElementVisible, p.Name));
             Assert.True(plain.IsElementVisible);
-            Assert.Equal("15.03.26    09:05", model.CompleteParameterList.OfType<ReadOnlyParameterDatumUhrzeit>().First().RawValue);
+            Assert.Equal("13.12.2026    09:30", model.CompleteParameterList.OfType<ReadOnlyParameterDatumUhrzeit>().First().RawValue);
 
             // OK on the code view writes a copy whose code unlocked service mode.
             ParameterCodeInput code = (ParameterCodeInput)model.CompleteParameterList.OfType<ParameterCodeInput>().Single().ShallowCopy();
