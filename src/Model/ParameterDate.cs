@@ -14,7 +14,18 @@ namespace KwlInbetriebnahme.Model
     public class ParameterDate : EditableParameterBase
     {
         public override string Name { get; set; }
-        public override string Value { get { return RawValue; } }
+
+        /// <summary>
+        /// The unit's date as day.month.year; RawValue holds year|month|day as read.
+        /// </summary>
+        public override string Value
+        {
+            get
+            {
+                string[] teile = RawValue.Split('|');
+                return teile.Length >= 3 ? teile[2].PadLeft(2, '0') + "." + teile[1].PadLeft(2, '0') + "." + teile[0] : RawValue;
+            }
+        }
 
         private DateTime? _selectedDate;
 

@@ -14,7 +14,11 @@ namespace KwlInbetriebnahme.Model
     public class ParameterIpAdr : EditableParameterBase
     {
         public override string Name { get; set; }
-        public override string Value { get { return RawValue; } }
+
+        /// <summary>
+        /// The address with dots; RawValue holds the four octets joined by "|" as read.
+        /// </summary>
+        public override string Value { get { return RawValue.Replace('|', '.'); } }
 
         /// <summary>
         /// The address a.b.c.d as Oktett1 = a (sub-id 0) to Oktett4 = d (sub-id 3).

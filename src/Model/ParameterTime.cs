@@ -14,7 +14,18 @@ namespace KwlInbetriebnahme.Model
     public class ParameterTime : EditableParameterBase
     {
         public override string Name { get; set; }
-        public override string Value { get { return RawValue; } }
+
+        /// <summary>
+        /// The unit's time as hour:minute; RawValue holds year|month|day|hour|minute as read.
+        /// </summary>
+        public override string Value
+        {
+            get
+            {
+                string[] teile = RawValue.Split('|');
+                return teile.Length >= 5 ? teile[3].PadLeft(2, '0') + ":" + teile[4].PadLeft(2, '0') : RawValue;
+            }
+        }
 
         /// <summary>
         /// Time chosen in the edit view; ChangeView "Edit" preselects the PC's time.

@@ -192,6 +192,14 @@ namespace KwlInbetriebnahme.Tests
             Assert.Equal(new[] { "192", "0", "2", "10" }, SubValues(dev, 61005, 4));
         }
 
+        [Fact]
+        public void DateTimeAndAddressShowTheirReadSubIdsReadably()
+        {
+            Assert.Equal("05.03.2026", new ParameterDate { RawValue = "2026|3|5" }.Value);
+            Assert.Equal("09:05", new ParameterTime { RawValue = "2026|3|5|9|5" }.Value);
+            Assert.Equal("192.0.2.10", new ParameterIpAdr { RawValue = "192|0|2|10" }.Value);
+        }
+
         private static string[] SubValues(Device dev, ushort paraId, int count)
         {
             var values = new string[count];
