@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
-using HERMES.Interface;
-using KwlInbetriebnahme.Generic;
 
 namespace KwlInbetriebnahme.Generic
 {

@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Xml.Serialization;
 using HERMES.Interface;
-using KwlInbetriebnahme.Generic;
 
 namespace KwlInbetriebnahme.Model
 {

@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using HERMES.Interface;
-using KwlInbetriebnahme.Generic;
 
 namespace KwlInbetriebnahme.Model
 {
