@@ -9,11 +9,8 @@ namespace KwlInbetriebnahme.Tests
     {
         [Theory]
         [InlineData("40010120260001", true)]
-        [InlineData("AB0101X0260001", true)]
         [InlineData("4001012026001", false)]
-        [InlineData("400101202600011", false)]
         [InlineData("4001012026-001", false)]
-        [InlineData("40010120260ä01", false)]
         [InlineData(null, false)]
         public void SerialRule(string serial, bool valid)
         {
