@@ -145,7 +145,9 @@ namespace KwlInbetriebnahme.ViewModel
         /// <summary>
         /// Builds a new stack with home and the connection view, so the UI starts over at the
         /// connect screen. The handler has to be attached to the new stack instance. SelectedView
-        /// is raised by hand because the pushes happen before the handler is attached.
+        /// is raised by hand because the pushes happen before the handler is attached. The lost
+        /// unit's selection and home lists are dropped, so the connection screen shows no Back,
+        /// Home or OK, and the next connection lists its own unit's menu.
         /// </summary>
         private void DeviceConnectionLost(object sender, EventArgs e)
         {
@@ -159,6 +161,13 @@ namespace KwlInbetriebnahme.ViewModel
             _viewStack.CollectionChanged += _viewStack_CollectionChanged;
             OnPropertyChanged("SelectedView");
 
+            _selectedParameter = null;
+            HomeLeftGroupsParameter = null;
+            HomeRightGroupsParameter = null;
+            OnPropertyChanged("SelectedParameter");
+            OnPropertyChanged("IsOkButtonVisible");
+            OnPropertyChanged("IsBackButtonVisible");
+            OnPropertyChanged("IsHomeButtonVisible");
         }
         #endregion
         #region Datensätz  
@@ -293,9 +302,10 @@ namespace KwlInbetriebnahme.ViewModel
                     else
                         EditParameter = _selectedParameter.ShallowCopy();
 
-                    // Dropping the cache makes the child list rebuild for the new group on its
-                    // next read.
+                    // Dropping the caches makes the entry and sub-group lists rebuild for the new
+                    // group on their next read.
                     _childrenOfSelectedParameter = null;
+                    _parameterGroupsParameter = null;
 
                     OnPropertyChanged("SelectedParameter");
                     OnPropertyChanged("IsOkButtonVisible");
@@ -653,8 +663,9 @@ namespace KwlInbetriebnahme.ViewModel
 
         /// <summary>
         /// Holds the visible sub-groups of the selected group: entries whose BaseGroupId equals its
-        /// GroupId and that are group types or flagged IsVirtualGroup. With no selection an empty
-        /// list is cached and stays empty until the setter is given null.
+        /// GroupId and that are group types or flagged IsVirtualGroup. Like the entry list, it is
+        /// cached until a new selection or the setter is given null; with no selection an empty
+        /// list is cached.
         /// </summary>
         public BindingList<ParameterBase> ParameterGroupsParameter
         {
@@ -1826,8 +1837,8 @@ namespace KwlInbetriebnahme.ViewModel
                             }
                             // For a group that has a message and an action, Back from inside the
                             // group first pushes the leave message and stays. Back while a leave
-                            // message is shown puts the group view back and cancels leaving. Back
-                            // on the enter message takes the normal pop below, and the enter
+                            // message is shown pops it back to the group view and cancels leaving.
+                            // Back on the enter message takes the normal pop below, and the enter
                             // action is not run.
                             if (ParameterToExitFirst != null)
                             {
@@ -1850,7 +1861,7 @@ namespace KwlInbetriebnahme.ViewModel
                                         case ParameterGroupWithMsgAndAction.ViewState_e.ViewState_MessageOnLeaveBack:
                                         case ParameterGroupWithMsgAndAction.ViewState_e.ViewState_MessageOnLeaveHome:
                                             ((ParameterGroupWithMsgAndAction)ParameterToExitFirst).ViewState = ParameterGroupWithMsgAndAction.ViewState_e.ViewState_GroupEntered;
-                                            ViewStack.Push(new ParameterGroupWithMsgAndActionViewTypeViewModel { Parameter = ParameterToExitFirst });
+                                            PopMenueStack();
                                             OnPropertyChanged("IsOkButtonVisible");
                                             OnPropertyChanged("IsHomeButtonVisible");
                                             return;
@@ -1911,7 +1922,7 @@ namespace KwlInbetriebnahme.ViewModel
                                     case ParameterGroupWithMsgAndAction.ViewState_e.ViewState_MessageOnLeaveBack:
                                     case ParameterGroupWithMsgAndAction.ViewState_e.ViewState_MessageOnLeaveHome:
                                         ((ParameterGroupWithMsgAndAction)ParameterToExitFirst).ViewState = ParameterGroupWithMsgAndAction.ViewState_e.ViewState_GroupEntered;
-                                        ViewStack.Push(new ParameterGroupWithMsgAndActionViewTypeViewModel { Parameter = ParameterToExitFirst });
+                                        PopMenueStack();
                                         OnPropertyChanged("IsOkButtonVisible");
                                         OnPropertyChanged("IsHomeButtonVisible");
                                         return;

@@ -44,8 +44,8 @@ namespace KwlInbetriebnahme.Tests
             List<ushort> groupIds = all.Where(IsGroup).Select(p => p.GroupId).ToList();
             Assert.Equal(groupIds.Count, groupIds.Distinct().Count());
             Assert.DoesNotContain(groupIds, id => id <= 2);
-            // Every entry sits in a group, and every sub-group under home or a group.
-            Assert.All(all, p => Assert.Contains(p.GroupId, groupIds));
+            // Every entry sits on top level or in a group, and every sub-group under home or a group.
+            Assert.All(all.Where(p => p.GroupId != 0), p => Assert.Contains(p.GroupId, groupIds));
             Assert.All(all, p => Assert.True(p.BaseGroupId <= 2 || groupIds.Contains(p.BaseGroupId), p.Name));
         }
 

@@ -1,3 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using HERMES.Interface;
+using KwlInbetriebnahme.Generic;
 using KwlInbetriebnahme.Model;
 using KwlInbetriebnahme.ViewModel;
 using Xunit;
@@ -6,6 +13,38 @@ namespace KwlInbetriebnahme.Tests
 {
     public class NavigationTests
     {
+        private const BindingFlags Intern = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        /// <summary>
+        /// The KWL content on the simulated unit after one crawl round, in a view model at home, as
+        /// Connect leaves it.
+        /// </summary>
+        private static MainViewModel Connected(out Model.Model model, out Device dev)
+        {
+            var hermes = new HERMESParaInterface();
+            hermes.UsbLookForDevices(0x1252, -1);
+            dev = hermes.Devices[0];
+            model = Model.Model.AddDokumentationParameter(Model.Model.ReadFromDir("KWL_Content_DE"), "Documents");
+            model.Initialize(hermes, dev);
+            model.CrawlParameters();
+
+            var viewModel = new MainViewModel();
+            typeof(MainViewModel).GetField("KwlModel", Intern).SetValue(viewModel, model);
+            viewModel.ViewStack.Pop();
+            return viewModel;
+        }
+
+        private static void Open(MainViewModel viewModel, Model.Model model, string name)
+        {
+            viewModel.SelectedParameter = model.CompleteParameterList.First(p => p.Name == name);
+            viewModel.ChangeViewCommand.Execute("Edit");
+        }
+
+        private static List<string> Names(IEnumerable<ParameterBase> list)
+        {
+            return list.Select(p => p.Name).ToList();
+        }
+
         [Fact]
         public void EditOnBinaryPushesEditViewAndBackPopsIt()
         {
@@ -24,6 +63,102 @@ namespace KwlInbetriebnahme.Tests
             Assert.IsType<HomeViewTypeViewModel>(viewModel.SelectedView);
             Assert.Null(viewModel.SelectedParameter);
             Assert.False(viewModel.IsBackButtonVisible);
+        }
+
+        [Fact]
+        public void GroupOpenedFromAGroupListsItsOwnSubGroupsAlsoAfterBack()
+        {
+            Model.Model model;
+            Device dev;
+            MainViewModel viewModel = Connected(out model, out dev);
+            Open(viewModel, model, "Einstellungen");
+            List<string> einstellungen = Names(viewModel.ParameterGroupsParameter);
+            Assert.Contains("EnOcean", einstellungen);
+
+            Open(viewModel, model, "WLAN und Netzwerk");
+            Assert.Equal(new[] { "WLAN 1", "WLAN 2", "WLAN 3", "WLAN 4", "WLAN 5" }, Names(viewModel.ParameterGroupsParameter));
+
+            viewModel.ChangeViewCommand.Execute("Back");
+            Assert.Equal(einstellungen, Names(viewModel.ParameterGroupsParameter));
+
+            Open(viewModel, model, "EnOcean");
+            Assert.Equal("Sensor anlernen", viewModel.ParameterGroupsParameter.First().Name);
+        }
+
+        [Fact]
+        public void OperatingModeIsChosenAtHomeWhereTheClearedSelectionLeavesNoHomeButton()
+        {
+            Model.Model model;
+            Device dev;
+            MainViewModel viewModel = Connected(out model, out dev);
+            ParameterBase mode = viewModel.HomeLeftGroupsParameter.Single(p => p is ParameterVirtualMultiStateBetriebsart);
+
+            viewModel.SelectedParameter = mode;
+            viewModel.ChangeViewCommand.Execute("Edit");
+            Assert.IsType<ParameterVirtualMultiStateEditViewTypeViewModel>(viewModel.SelectedView);
+            // Back leaves the list as OK does after a mode write: one pop, selection cleared.
+            viewModel.ChangeViewCommand.Execute("Back");
+
+            Assert.IsType<HomeViewTypeViewModel>(viewModel.SelectedView);
+            Assert.Null(viewModel.SelectedParameter);
+            Assert.False(viewModel.IsHomeButtonVisible);
+            Assert.Equal(new[] { "HomeLuftstufe", "HomeBetriebsart", "HomeJahreszeit" },
+                viewModel.HomeLeftGroupsParameter.OfType<ParameterVirtualMultiState>().Select(p => p.Identifier));
+        }
+
+        [Fact]
+        public void CancellingTheLeaveMessageReturnsToTheGroupViewAsBefore()
+        {
+            Model.Model model;
+            Device dev;
+            MainViewModel viewModel = Connected(out model, out dev);
+            Open(viewModel, model, "Einstellungen");
+            Open(viewModel, model, "Schalttest");
+            var group = (ParameterGroupWithMsgAndAction)viewModel.SelectedParameter;
+            // What OK on the enter message leaves behind.
+            viewModel.ViewStack.Pop();
+            group.ViewState = ParameterGroupWithMsgAndAction.ViewState_e.ViewState_GroupEntered;
+            viewModel.ViewStack.Push(new ParameterGroupWithMsgAndActionViewTypeViewModel { Parameter = group });
+            List<ViewTypeViewModelBase> before = viewModel.ViewStack.ToList();
+
+            viewModel.ChangeViewCommand.Execute("Back");
+            Assert.IsType<MessageViewTypeViewModel>(viewModel.SelectedView);
+            viewModel.ChangeViewCommand.Execute("Back");
+
+            Assert.Equal(before, viewModel.ViewStack.ToList());
+            Assert.Same(group, viewModel.SelectedParameter);
+            Assert.Equal(ParameterGroupWithMsgAndAction.ViewState_e.ViewState_GroupEntered, group.ViewState);
+            Assert.True(viewModel.IsHomeButtonVisible);
+        }
+
+        [Fact]
+        public void AfterTheUnitIsLostNoButtonShowsAndTheNextConnectionListsItsOwnMenu()
+        {
+            Model.Model model;
+            Device dev;
+            MainViewModel viewModel = Connected(out model, out dev);
+            var lost = new ManualResetEventSlim();
+            var handler = (EventHandler)typeof(MainViewModel).GetMethod("DeviceConnectionLost", Intern).CreateDelegate(typeof(EventHandler), viewModel);
+            model.OnDeviceConnectionLost = (s, e) => { handler(s, e); lost.Set(); };
+            Assert.NotEmpty(viewModel.HomeLeftGroupsParameter);
+            Open(viewModel, model, "Einstellungen");
+            Open(viewModel, model, "Bypass");
+            Open(viewModel, model, "Bypassbetrieb");
+            Assert.True(viewModel.IsOkButtonVisible);
+
+            dev.Unplug();
+
+            Assert.True(lost.Wait(TimeSpan.FromSeconds(10)));
+            Assert.IsType<ConnectionViewTypeViewModel>(viewModel.SelectedView);
+            Assert.False(viewModel.IsOkButtonVisible);
+            Assert.False(viewModel.IsBackButtonVisible);
+            Assert.False(viewModel.IsHomeButtonVisible);
+
+            // Connect again, to a unit of another type.
+            typeof(MainViewModel).GetField("KwlModel", Intern).SetValue(viewModel, Model.Model.ReadFromDir("DLZO_Content_DE"));
+            viewModel.ViewStack.Pop();
+            Assert.NotEmpty(viewModel.HomeLeftGroupsParameter);
+            Assert.DoesNotContain(viewModel.HomeLeftGroupsParameter, p => model.CompleteParameterList.Any(q => ReferenceEquals(p, q)));
         }
     }
 }
