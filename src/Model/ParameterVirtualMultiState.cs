@@ -417,8 +417,13 @@ namespace KwlInbetriebnahme.Model
                 case "Raumfilter":
                     return crawler.RawValue((ushort)2807,0);
                 case "EnOceanDeleteAll":
-                    // Always "0", so the delete-all selection starts at 0 on every read.
+                case "Werkseinstellung":
+                    // Always "0", so the delete-all and the factory-reset selections start at 0
+                    // on every read.
                     return "0";
+                case "Anleitung":
+                    // The document's path, set when the entry was added, stays its value.
+                    return RawValue;
                 case "DuoCfgSensor1JaNein":
                     if (crawler.RawValue(ParaId, SubId) == "0") return "0";
                     return "1";

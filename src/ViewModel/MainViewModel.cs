@@ -465,6 +465,8 @@ namespace KwlInbetriebnahme.ViewModel
                         return true;
                     else if (SelectedParameter.GetType() == typeof(ParameterVirtualFloat))
                         return true;
+                    else if (SelectedParameter.GetType() == typeof(ParameterBinary))
+                        return true;
                     else if (SelectedParameter.GetType() == typeof(ParameterDataset))
                         return true;
 
@@ -493,6 +495,8 @@ namespace KwlInbetriebnahme.ViewModel
                         return true;
 
                     else if (SelectedParameter.GetType() == typeof(ParameterCodeInput))
+                        return true;
+                    else if (SelectedParameter.GetType() == typeof(ParameterWlanSsidSelect))
                         return true;
 
                     /*

@@ -27,12 +27,23 @@ namespace KwlInbetriebnahme.Views
 
         private void Grid_MouseDown_1(object sender, MouseButtonEventArgs e)
         {
-
+            CheckIfOkButtonVisible();
         }
 
         private void TextBlock_TargetUpdated(object sender, DataTransferEventArgs e)
         {
+            CheckIfOkButtonVisible();
+        }
 
+        /// <summary>
+        /// The crawl changed the teach-in state (or the user clicked its values): the window's OK
+        /// button asks the parameter again whether a received sensor can be saved.
+        /// </summary>
+        private void CheckIfOkButtonVisible()
+        {
+            ViewModel.MainViewModel viewModel = DataContext as ViewModel.MainViewModel;
+            if (viewModel != null)
+                viewModel.ChangeViewCommand.Execute("CheckIfOkButtonVisible");
         }
     }
 }

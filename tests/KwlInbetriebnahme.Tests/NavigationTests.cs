@@ -160,5 +160,61 @@ namespace KwlInbetriebnahme.Tests
             Assert.NotEmpty(viewModel.HomeLeftGroupsParameter);
             Assert.DoesNotContain(viewModel.HomeLeftGroupsParameter, p => model.CompleteParameterList.Any(q => ReferenceEquals(p, q)));
         }
+
+        [Fact]
+        public void OkShowsForAnOnOffValueTheWlanChoiceAndAReceivedSensor()
+        {
+            Model.Model model;
+            Device dev;
+            MainViewModel viewModel = Connected(out model, out dev);
+
+            Open(viewModel, model, "Sommerbypass");
+            Assert.IsType<ParameterEditViewTypeViewModel>(viewModel.SelectedView);
+            Assert.True(viewModel.IsOkButtonVisible);
+
+            Open(viewModel, model, "Mit diesem WLAN verbinden");
+            Assert.IsType<ParameterWlanSsidSelectViewTypeViewModel>(viewModel.SelectedView);
+            Assert.True(viewModel.IsOkButtonVisible);
+
+            Open(viewModel, model, "Anlernmodus");
+            Assert.False(viewModel.IsOkButtonVisible);
+            var raised = new List<string>();
+            viewModel.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
+            // The state byte the crawl reads when the unit reports a received sensor (981 = 2);
+            // the crawl hands it over through the WPF dispatcher, which does not run here.
+            typeof(ParameterEnOceanAnlernmodus).GetProperty("LearnState", Intern).SetValue(viewModel.SelectedParameter, (byte)2);
+            // What the teach-in view runs when its info text changes.
+            viewModel.ChangeViewCommand.Execute("CheckIfOkButtonVisible");
+
+            Assert.Contains("IsOkButtonVisible", raised);
+            Assert.True(viewModel.IsOkButtonVisible);
+        }
+
+        [Fact]
+        public void FactoryResetAndDocumentListsOpenAtAStateAfterACrawlRound()
+        {
+            Model.Model model;
+            Device dev;
+            MainViewModel viewModel = Connected(out model, out dev);
+            MethodInfo createValueString = typeof(ParameterVirtualMultiState).GetMethod("CreateValueString", Intern);
+
+            List<ParameterVirtualMultiState> lists = model.CompleteParameterList.OfType<ParameterVirtualMultiState>()
+                .Where(p => p.Identifier == "Werkseinstellung" || p.Identifier == "Anleitung").ToList();
+            Assert.Equal(new[] { "Werkseinstellung", "Anleitung" }, lists.Select(p => p.Identifier).Distinct());
+
+            foreach (ParameterVirtualMultiState list in lists)
+            {
+                string path = list.RawValue;
+                // The value a crawl round gives the entry (it hands it over through the WPF
+                // dispatcher, which does not run here).
+                list.RawValue = (string)createValueString.Invoke(list, new object[] { list.Identifier, new ParameterCrawler(dev) });
+                viewModel.SelectedParameter = list;
+                viewModel.ChangeViewCommand.Execute("Edit");
+
+                Assert.NotNull(viewModel.SelectedValueString);
+                Assert.Equal(list.Identifier == "Anleitung" ? path : "0", viewModel.SelectedValueString.Key);
+                viewModel.ChangeViewCommand.Execute("Back");
+            }
+        }
     }
 }
