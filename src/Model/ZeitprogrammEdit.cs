@@ -111,7 +111,7 @@ namespace KwlInbetriebnahme.Model
             set
             {
                 _selectedElementType = value;
-                _selectedTime = SelectedTime;
+                _selectedTime = SegmentZeit;
                 _selectedParameterState = SelectedParameterState;
             }
         }
@@ -154,11 +154,25 @@ namespace KwlInbetriebnahme.Model
 
         protected TimeSpan _selectedTime;
         /// <summary>
+        /// The time the editor shows and OK writes. Setting SelectedElementType starts it at the
+        /// segment's time, and a typed time is answered back until OK writes it.
+        /// </summary>
+        public TimeSpan SelectedTime
+        {
+            get { return _selectedTime; }
+            // Only stores the time. SetzeZeitImZeitprogramm writes it into the segment.
+            set
+            {
+                _selectedTime = value;
+            }
+        }
+
+        /// <summary>
         /// Segment times are stored as counts of 15-minute steps. For example, step 34 is 510
         /// minutes, or 08:30. Step 96 is 1440 minutes, which is shown as 23:59 because TimeSpan(24,
         /// 0, 0) would have Hours 0 and Days 1.
         /// </summary>
-        public TimeSpan SelectedTime
+        private TimeSpan SegmentZeit
         {
             get
             {
@@ -199,17 +213,12 @@ namespace KwlInbetriebnahme.Model
 
                 return new TimeSpan(h, m, 0);
             }
-            // Only stores the time. SetzeZeitImZeitprogramm writes it into the segment.
-            set
-            {
-                _selectedTime = value;
-            }
         }
 
        
 
         /// <summary>
-        /// Inverse of SelectedTime. Only Hours and Minutes are read, so Days is ignored. 23:59 maps
+        /// Inverse of SegmentZeit. Only Hours and Minutes are read, so Days is ignored. 23:59 maps
         /// back to step 96, and other minutes round down to a quarter hour, e.g. 08:44 is 524
         /// minutes, which gives 34 (08:30).
         /// </summary>

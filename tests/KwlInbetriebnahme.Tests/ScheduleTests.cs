@@ -157,5 +157,19 @@ namespace KwlInbetriebnahme.Tests
             Assert.Equal(ZpViewState_e.ZP_VIEW_STATE_DAY_SELECTION, copy.ViewState);
             Assert.DoesNotContain(true, copy.AuswahlTageBoolean);
         }
+
+        [Fact]
+        public void TypedTimeIsAnsweredBackUntilOk()
+        {
+            var zp = new ZeitprogrammEdit();
+            zp.Tag.Segment[2].StartZeit = 68;
+            zp.SelectedElementType = ZpSelectedElementType.StartZeitSeg3;
+
+            // The time box reads the value back after each update.
+            zp.SelectedTime = new TimeSpan(7, 10, 0);
+
+            Assert.Equal(new TimeSpan(7, 10, 0), zp.SelectedTime);
+            Assert.Equal(68, zp.Tag.Segment[2].StartZeit);
+        }
     }
 }
