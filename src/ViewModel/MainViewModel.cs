@@ -1777,6 +1777,14 @@ namespace KwlInbetriebnahme.ViewModel
                         // go back to EDIT_VALUES.
                         if (SelectedParameter != null)
                         {
+                            // From a segment value editor (only the copy is in EDIT_SINGLE_VALUE)
+                            // only the editor is popped, so the day choice and its edits stay.
+                            if (EditableParam is ParameterScheduleEdit && ((ParameterScheduleEdit)EditableParam).ViewState == ZpViewState_e.ZP_VIEW_STATE_EDIT_SINGLE_VALUE)
+                            {
+                                PopMenueStack();
+                                ((ParameterScheduleEdit)EditableParam).ViewState = ZpViewState_e.ZP_VIEW_STATE_EDIT_VALUES;
+                                return;
+                            }
                             if (SelectedParameter.GetType() == typeof(ParameterScheduleEdit))
                             {
                                 if (((ParameterScheduleEdit)SelectedParameter).ViewState == ZpViewState_e.ZP_VIEW_STATE_EDIT_VALUES)

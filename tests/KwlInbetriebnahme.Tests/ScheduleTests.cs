@@ -171,5 +171,34 @@ namespace KwlInbetriebnahme.Tests
             Assert.Equal(new TimeSpan(7, 10, 0), zp.SelectedTime);
             Assert.Equal(68, zp.Tag.Segment[2].StartZeit);
         }
+
+        [Fact]
+        public void BackFromValueEditorKeepsDayChoiceAndEdits()
+        {
+            var vm = new MainViewModel();
+            vm.ViewStack.Pop();
+            ParameterScheduleEdit schedule = ReadWeek(Unit(), new ParameterScheduleEdit { Name = "Zeitprogramm" });
+            vm.SelectedParameter = schedule;
+            vm.ChangeViewCommand.Execute("Edit");
+            var copy = (ParameterScheduleEdit)vm.EditParameter;
+            copy.AuswahlTageBoolean[4] = true;
+            // What OK in day selection and OK on a new level for segment 2 leave behind.
+            vm.SelectedZp.Tag = copy.ZeitprogrammAktuellerTag.DeepClone();
+            vm.SelectedZp.Tag.Segment[1].Luftstufe = 4;
+            schedule.ViewState = copy.ViewState = ZpViewState_e.ZP_VIEW_STATE_EDIT_VALUES;
+            vm.ViewStack.Push(new ParameterZpEditViewTypeViewModel { Parameter = schedule });
+
+            vm.ChangeViewCommand.Execute("ZpEditStartSeg3");
+            vm.SelectedZp.SelectedTime = new TimeSpan(7, 10, 0);
+            vm.ChangeViewCommand.Execute("Back");
+
+            // The next OK goes from this copy's EDIT_VALUES to the plot of SelectedZp's day.
+            Assert.IsType<ParameterZpEditViewTypeViewModel>(vm.SelectedView);
+            Assert.Same(copy, vm.EditParameter);
+            Assert.Equal(ZpViewState_e.ZP_VIEW_STATE_EDIT_VALUES, copy.ViewState);
+            Assert.True(copy.AuswahlTageBoolean[4]);
+            Assert.Equal(4, vm.SelectedZp.Tag.Segment[1].Luftstufe);
+            Assert.Equal(68, vm.SelectedZp.Tag.Segment[2].StartZeit);
+        }
     }
 }
