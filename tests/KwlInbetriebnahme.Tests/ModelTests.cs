@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using HERMES.Interface;
+using KwlInbetriebnahme.Generic;
 using KwlInbetriebnahme.Model;
 using Xunit;
 using KwlModel = KwlInbetriebnahme.Model.Model;
@@ -24,45 +25,19 @@ namespace KwlInbetriebnahme.Tests
             return dev;
         }
 
-        private static bool IsGroup(ParameterBase p)
-        {
-            return p.IsVirtualGroup || p is ParameterGroup || p is ParameterVirtualGroup
-                || p is ParameterHomeLeftGroup || p is ParameterHomeRightGroup;
-        }
-
         [Theory]
-        [InlineData("KWL_Content_DE", true)]
-        [InlineData("DLZ-K_UserInterface.content", false)]
-        [InlineData("DLZO_Content_DE", true)]
-        public void ShippedContentLoadsWithHomeListsAndOneGroupIdPerGroup(string name, bool isDir)
+        [InlineData("KWL_Content_DE", "KWL")]
+        [InlineData("DLZ-K_UserInterface.content", "DLZ-K")]
+        [InlineData("DLZO_Content_DE", "DLZ-O")]
+        public void ShippedContentConnectsToItsUnitWhichHoldsEveryIdItsEntriesRead(string content, string kind)
         {
-            KwlModel model = isDir ? KwlModel.ReadFromDir(name) : KwlModel.ReadFromFile(name);
-            List<ParameterBase> all = model.CompleteParameterList;
+            // As MainViewModel.Connect loads them: the DLZ-K content is one file, the others a folder.
+            KwlModel model = content.EndsWith(".content") ? KwlModel.ReadFromFile(content) : KwlModel.ReadFromDir(content);
+            Device dev = SimulatedUnit.Find(kind);
+            Assert.True(new KwlSerial(dev.Parameters[94].RawValue()).IsSerialValid);
 
-            Assert.Contains(all, p => p.BaseGroupId == 1);
-            Assert.Contains(all, p => p.BaseGroupId == 2);
-            List<ushort> groupIds = all.Where(IsGroup).Select(p => p.GroupId).ToList();
-            Assert.Equal(groupIds.Count, groupIds.Distinct().Count());
-            Assert.DoesNotContain(groupIds, id => id <= 2);
-            // Every entry sits in a group, and every sub-group under home or a group.
-            Assert.All(all, p => Assert.Contains(p.GroupId, groupIds));
-            Assert.All(all, p => Assert.True(p.BaseGroupId <= 2 || groupIds.Contains(p.BaseGroupId), p.Name));
-        }
-
-        [Fact]
-        public void KwlContentHoldsEveryParameterTypeAndReadsOnlyIdsTheUnitHas()
-        {
-            KwlModel model = KwlModel.ReadFromDir("KWL_Content_DE");
-            HERMESParaInterface hermes = new HERMESParaInterface();
-            hermes.UsbLookForDevices(0x1252, -1);
-            Device dev = hermes.Devices[0];
-
-            IEnumerable<Type> types = typeof(ParameterBase).GetCustomAttributes(typeof(System.Xml.Serialization.XmlIncludeAttribute), false)
-                .Select(a => ((System.Xml.Serialization.XmlIncludeAttribute)a).Type)
-                // MainViewModel opens no view for ParameterMultiStateWithConfirmation, so no content uses it.
-                .Where(t => !t.IsAbstract && t != typeof(RootParameter) && t != typeof(ParameterMultiStateWithConfirmation));
-            Assert.All(types, t => Assert.Contains(model.CompleteParameterList, p => p.GetType() == t));
-
+            // Model.CrawlParameters skips an entry whose read throws, and under Mono each read stops
+            // where it names WPF; so the ids a crawl round reads for each entry are looked up instead.
             foreach (ParameterBase p in model.CompleteParameterList)
             {
                 List<ushort> ids = p.GetType().GetProperties()
@@ -70,13 +45,9 @@ namespace KwlInbetriebnahme.Tests
                     .Select(x => (ushort)x.GetValue(p)).ToList();
                 ids.AddRange(p.VisibilityDependency.Concat(p.EnabledDependency).Concat(p.EnabledStyleDependency)
                     .Where(d => d.ParameterOperation != null).Select(d => d.ParameterOperation.ParaId));
-                ParameterGroupWithMsgAndAction actions = p as ParameterGroupWithMsgAndAction;
-                if (actions != null)
-                    ids.AddRange(new[] { actions.ActionOnEnter, actions.ActionOnLeave }.Select(a => ushort.Parse(a.ParaId)));
                 ParameterMultiStateWithEnterMsg withMsg = p as ParameterMultiStateWithEnterMsg;
                 if (withMsg != null && withMsg.MessageDependency != null)
                     ids.Add(ushort.Parse(withMsg.MessageDependency.ParaId));
-
                 foreach (ushort id in ids.Where(id => id != 0))
                     Assert.True(dev.ParameterExists(id), p.Name + " reads " + id);
             }

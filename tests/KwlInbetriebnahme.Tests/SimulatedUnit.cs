@@ -1,0 +1,32 @@
+using HERMES.Interface;
+
+namespace KwlInbetriebnahme.Tests
+{
+    /// <summary>
+    /// Finds a unit of the device stand-in the way MainViewModel.Connect looks for units.
+    /// </summary>
+    internal static class SimulatedUnit
+    {
+        /// <summary>
+        /// A fresh copy of the simulated unit whose name holds kind ("KWL", "DLZ-K" or "DLZ-O").
+        /// </summary>
+        public static Device Find(string kind = "KWL")
+        {
+            HERMESParaInterface hermes = new HERMESParaInterface();
+            hermes.UsbLookForDevices(0x1252, -1);
+            hermes.UsbLookForDevices(0x24A8, -1);
+            return hermes.Devices.Find(d => d.Name.Contains(kind));
+        }
+
+        /// <summary>
+        /// The model with the given entries, connected to the unit.
+        /// </summary>
+        public static Model.Model Connect(Device dev, params Model.ParameterBase[] parameters)
+        {
+            Model.Model model = new Model.Model();
+            model.CompleteParameterList.AddRange(parameters);
+            model.Initialize(null, dev);
+            return model;
+        }
+    }
+}
