@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace KwlInbetriebnahme.Model
 {
@@ -22,8 +21,8 @@ namespace KwlInbetriebnahme.Model
         public int Decimals { get; set; }
 
         /// <summary>
-        /// The unit gives its numbers in invariant form ("812.6"); they are shown in the current
-        /// culture, so raw "812.6" with 0 decimals and unit "ppm" shows "813 ppm". Text that is no
+        /// The unit's text is read and shown in the current culture, as the other entries read it,
+        /// so raw "812.6" (en-US) with 0 decimals and unit "ppm" shows "813 ppm". Text that is no
         /// number, such as an empty read, is shown as it is.
         /// </summary>
         public override string Value
@@ -31,7 +30,7 @@ namespace KwlInbetriebnahme.Model
             get
             {
                 float number;
-                if (!float.TryParse(RawValue, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+                if (!float.TryParse(RawValue, out number))
                     return RawValue;
 
                 string text = number.ToString("F" + Decimals);

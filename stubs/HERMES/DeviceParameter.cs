@@ -38,15 +38,15 @@ namespace HERMES.Interface
         }
 
         /// <summary>
-        /// The value at the sub-id converted to T (invariant culture); an empty value gives
-        /// default(T).
+        /// The value at the sub-id converted to T in the PC's culture, as the unit hands values over;
+        /// an empty value gives default(T).
         /// </summary>
         public T ReadFromDevice<T>(ushort subId)
         {
             string text = RawValue(subId);
             if (string.IsNullOrEmpty(text))
                 return default(T);
-            return (T)Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture);
+            return (T)Convert.ChangeType(text, typeof(T), CultureInfo.CurrentCulture);
         }
 
         public string RawValue()
@@ -75,9 +75,12 @@ namespace HERMES.Interface
             }
         }
 
+        /// <summary>
+        /// Writes the value as text in the PC's culture, as the unit hands values over.
+        /// </summary>
         public void WriteToDevice<T>(T value, ushort subId)
         {
-            WriteToDevice(Convert.ToString(value, CultureInfo.InvariantCulture), subId);
+            WriteToDevice(Convert.ToString(value, CultureInfo.CurrentCulture), subId);
         }
     }
 }

@@ -40,7 +40,8 @@ namespace HERMES.Interface
         /// <summary>
         /// Reads the unit file. "device vendorId productId name" starts a unit; each following line
         /// "paraId=value0|value1|..." holds a parameter's values by sub-id. Lines starting with # and
-        /// empty lines are skipped.
+        /// empty lines are skipped. The file keeps decimal numbers invariant ("8.5"), so that it
+        /// reads alike on every PC; the unit hands them over in the PC's culture.
         /// </summary>
         private static List<Device> ReadDeviceFile(string fileName)
         {
@@ -65,10 +66,18 @@ namespace HERMES.Interface
                 {
                     int separator = line.IndexOf('=');
                     ushort paraId = ushort.Parse(line.Substring(0, separator).Trim(), CultureInfo.InvariantCulture);
-                    current.AddParameter(paraId, line.Substring(separator + 1).Split('|'));
+                    current.AddParameter(paraId, Array.ConvertAll(line.Substring(separator + 1).Split('|'), ToCurrentCulture));
                 }
             }
             return devices;
+        }
+
+        private static string ToCurrentCulture(string value)
+        {
+            double number;
+            if (value.Contains(".") && double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+                return number.ToString(CultureInfo.CurrentCulture);
+            return value;
         }
 
         private static int ParseNumber(string text)

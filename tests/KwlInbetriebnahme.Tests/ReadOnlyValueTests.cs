@@ -72,11 +72,11 @@ namespace KwlInbetriebnahme.Tests
         }
 
         [Theory]
-        [InlineData("812.6", 0, "ppm", "813 ppm")]
-        [InlineData("21.46", 1, "°C", "21,5 °C")]
+        [InlineData("812,6", 0, "ppm", "813 ppm")]
+        [InlineData("21,46", 1, "°C", "21,5 °C")]
         [InlineData("3", 0, null, "3")]
         [InlineData("", 0, "ppm", "")]
-        public void FloatReadsInvariantAndShowsInCurrentCulture(string raw, int decimals, string unit, string expected)
+        public void FloatReadsAndShowsInCurrentCulture(string raw, int decimals, string unit, string expected)
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
 using HERMES.Interface;
 using KwlInbetriebnahme.Generic;
 using KwlInbetriebnahme.Model;
@@ -72,6 +75,32 @@ namespace KwlInbetriebnahme.Tests
             Connect(dev).WriteParameterToDevice(new ParameterFloat { ParaId = 61001, SubId = 0, RawValue = "7" });
 
             Assert.Equal("7", dev.Parameters[61001].RawValue(0));
+        }
+
+        [Fact]
+        public void DecimalTypedUnderGermanFormatReadsBackAsTheSameNumber()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Device dev = SimulatedUnit.Find();
+                Model.Model model = Model.Model.ReadFromDir("KWL_Content_DE");
+                model.Initialize(null, dev);
+                ParameterFloat entry = model.CompleteParameterList.OfType<ParameterFloat>().Single(p => p.Name == "Öffnungstemperatur (°C)");
+                var edit = (ParameterFloat)entry.ShallowCopy();
+                edit.EditText = "21,5";
+                model.WriteParameterToDevice(edit);
+
+                // The crawl hands the unit's text to the entry; − steps from the number written.
+                entry.RawValue = new ParameterCrawler(dev).RawValue(entry.ParaId, entry.SubId);
+                entry.ValueDecrement();
+                Assert.Equal("20,5", entry.RawValue);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Theory]
