@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.ComponentModel;
 
 namespace KwlInbetriebnahme.Generic
 {
@@ -9,12 +8,11 @@ namespace KwlInbetriebnahme.Generic
     /// Stack that announces every push and pop. Enumeration starts at the top, so First() is the
     /// element pushed last.
     /// </summary>
-    public class ObservableStack<T> : IEnumerable<T>, INotifyCollectionChanged, INotifyPropertyChanged
+    public class ObservableStack<T> : IEnumerable<T>, INotifyCollectionChanged
     {
         private readonly Stack<T> _stack = new Stack<T>();
 
         public event NotifyCollectionChangedEventHandler CollectionChanged;
-        public event PropertyChangedEventHandler PropertyChanged;
 
         public int Count
         {
@@ -54,10 +52,6 @@ namespace KwlInbetriebnahme.Generic
             NotifyCollectionChangedEventHandler handler = CollectionChanged;
             if (handler != null)
                 handler(this, e);
-
-            PropertyChangedEventHandler propertyHandler = PropertyChanged;
-            if (propertyHandler != null)
-                propertyHandler(this, new PropertyChangedEventArgs("Count"));
         }
     }
 }
