@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Windows;
 using System.Xml.Serialization;
 using HERMES.Interface;
 using KwlInbetriebnahme.Generic;
@@ -24,33 +23,34 @@ namespace KwlInbetriebnahme.Model
         public string ParameterCommand { get; set; }
 
         /// <summary>
+        /// The sensor's slot, read as the status entry of the slot reads it.
+        /// </summary>
+        private readonly ReadOnlyParameterEnOceanDeviceStatus _slot = new ReadOnlyParameterEnOceanDeviceStatus();
+
+        /// <summary>
         /// Parameter holding the room of each paired sensor, one sub-id per slot.
         /// </summary>
-        public ushort EnOceanRoomParaId { get; set; }
+        public ushort EnOceanRoomParaId
+        {
+            get { return _slot.EnOceanRoomParaId; }
+            set { _slot.EnOceanRoomParaId = value; }
+        }
 
         /// <summary>
         /// The rooms a sensor can be named after; the key is the value written to the unit.
         /// </summary>
-        public List<ParameterValueState> SensorTypesListed { get; set; }
+        public List<ParameterValueState> SensorTypesListed
+        {
+            get { return _slot.SensorTypesListed; }
+            set { _slot.SensorTypesListed = value; }
+        }
 
         [XmlIgnore]
         public ParameterValueState SelectedSensorValue { get; set; }
 
-        private uint _deviceId;
-        private byte _sensorName;
+        public string DeviceIdString { get { return _slot.DeviceIdString; } }
 
-        /// <summary>
-        /// Eight upper-case hex digits, as the teach-in shows the received id.
-        /// </summary>
-        public string DeviceIdString { get { return _deviceId.ToString("X8"); } }
-
-        /// <summary>
-        /// The room from SensorTypesListed whose key matches the room read, or "-".
-        /// </summary>
-        public string SensorNameString
-        {
-            get { return ReadOnlyParameterEnOceanDeviceStatus.RoomText(SensorTypesListed, _sensorName); }
-        }
+        public string SensorNameString { get { return _slot.SensorNameString; } }
 
         /// <summary>
         /// Writes the command set in ParameterCommand. Nothing is written without a device, and
@@ -78,32 +78,18 @@ namespace KwlInbetriebnahme.Model
         }
 
         /// <summary>
-        /// Reads the sensor's id and room. The value shows the room, or "-" for an empty slot.
+        /// Reads the sensor's slot. The value shows the room, or "-" for an empty slot.
         /// </summary>
         public override void ReadFromDevice(Device dev, ParameterCrawler crawler)
         {
-            string val = ReadDevice(crawler);
-
-            if (Application.Current != null)
+            _slot.SubId = SubId;
+            string val = _slot.ReadStatus(crawler) ? SensorNameString : "-";
+            ReadOnlyParameterEnOceanDeviceStatus.ShowOnUiThread(() =>
             {
-                try
-                {
-                    Application.Current.Dispatcher.Invoke(() =>
-                    {
-                        RawValue = val;
-                        OnPropertyChanged("DeviceIdString");
-                        OnPropertyChanged("SensorNameString");
-                    });
-                }
-                catch { }
-            }
-        }
-
-        private string ReadDevice(ParameterCrawler crawler)
-        {
-            _deviceId = ReadOnlyParameterEnOceanDeviceStatus.ReadDeviceId(crawler, SubId);
-            _sensorName = crawler.ReadFromDevice<byte>(EnOceanRoomParaId, SubId);
-            return _deviceId != 0 ? SensorNameString : "-";
+                RawValue = val;
+                OnPropertyChanged("DeviceIdString");
+                OnPropertyChanged("SensorNameString");
+            });
         }
     }
 }

@@ -40,7 +40,24 @@ namespace KwlInbetriebnahme.Model
 
         public string DeviceIdString { get { return _deviceId.ToString("X8"); } }
 
-        public string SensorNameString { get { return RoomText(SensorTypesListed, _sensorName); } }
+        /// <summary>
+        /// The room from SensorTypesListed whose key matches the room read (unparsable keys count
+        /// as 0), or "-".
+        /// </summary>
+        public string SensorNameString
+        {
+            get
+            {
+                foreach (ParameterValueState item in SensorTypesListed)
+                {
+                    int key = 0;
+                    int.TryParse(item.Key, out key);
+                    if (_sensorName == key)
+                        return item.Value;
+                }
+                return "-";
+            }
+        }
 
         /// <summary>
         /// The low nibble of the type byte names the first type, the high nibble the second, four
@@ -82,60 +99,44 @@ namespace KwlInbetriebnahme.Model
         /// </summary>
         public override void ReadFromDevice(Device dev, ParameterCrawler crawler)
         {
-            string val = ReadStatus(crawler);
+            string val = ReadStatus(crawler) ? DeviceIdString : "-";
+            ShowOnUiThread(() =>
+            {
+                RawValue = val;
+                OnPropertyChanged("DeviceIdString");
+                OnPropertyChanged("TypeString");
+                OnPropertyChanged("SensorNameString");
+            });
+        }
 
+        /// <summary>
+        /// Reads id, type and room of the slot. False when nothing is paired in it or EnOcean is off
+        /// (980 not above 0); the id then reads as 0.
+        /// </summary>
+        internal bool ReadStatus(ParameterCrawler crawler)
+        {
+            ushort enabled = 0;
+            ushort.TryParse(crawler.RawValue(EnOceanEnabledParaId, 0), out enabled);
+            _deviceId = enabled == 0 ? 0 : crawler.ReadFromDevice<uint>(DeviceIdParaId, SubId);
+            _deviceType = crawler.ReadFromDevice<byte>(DeviceTypeParaId, SubId);
+            _sensorName = crawler.ReadFromDevice<byte>(EnOceanRoomParaId, SubId);
+            return _deviceId != 0;
+        }
+
+        /// <summary>
+        /// Hands what was read to the view on the UI thread. Without a WPF application nothing is
+        /// assigned, and dispatcher exceptions are swallowed.
+        /// </summary>
+        internal static void ShowOnUiThread(Action update)
+        {
             if (Application.Current != null)
             {
                 try
                 {
-                    Application.Current.Dispatcher.Invoke(() =>
-                    {
-                        RawValue = val;
-                        OnPropertyChanged("DeviceIdString");
-                        OnPropertyChanged("TypeString");
-                        OnPropertyChanged("SensorNameString");
-                    });
+                    Application.Current.Dispatcher.Invoke(update);
                 }
                 catch { }
             }
-        }
-
-        /// <summary>
-        /// Reads id, type and room of the slot and returns the value text.
-        /// </summary>
-        internal string ReadStatus(ParameterCrawler crawler)
-        {
-            _deviceId = ReadDeviceId(crawler, SubId);
-            _deviceType = crawler.ReadFromDevice<byte>(DeviceTypeParaId, SubId);
-            _sensorName = crawler.ReadFromDevice<byte>(EnOceanRoomParaId, SubId);
-            return _deviceId != 0 ? DeviceIdString : "-";
-        }
-
-        /// <summary>
-        /// The id paired in the slot; 0 when nothing is paired or EnOcean is off (980 not above 0).
-        /// </summary>
-        internal static uint ReadDeviceId(ParameterCrawler crawler, ushort slot)
-        {
-            ushort enabled = 0;
-            ushort.TryParse(crawler.RawValue(EnOceanEnabledParaId, 0), out enabled);
-            if (enabled == 0)
-                return 0;
-            return crawler.ReadFromDevice<uint>(DeviceIdParaId, slot);
-        }
-
-        /// <summary>
-        /// The room whose key matches the value; unparsable keys count as 0. "-" when none matches.
-        /// </summary>
-        internal static string RoomText(List<ParameterValueState> rooms, byte room)
-        {
-            foreach (ParameterValueState item in rooms)
-            {
-                int key = 0;
-                int.TryParse(item.Key, out key);
-                if (room == key)
-                    return item.Value;
-            }
-            return "-";
         }
     }
 }

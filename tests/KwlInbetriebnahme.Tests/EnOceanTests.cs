@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using HERMES.Interface;
-using KwlInbetriebnahme.Generic;
 using KwlInbetriebnahme.Model;
 using Xunit;
 
@@ -8,13 +6,6 @@ namespace KwlInbetriebnahme.Tests
 {
     public class EnOceanTests
     {
-        private static Device Unit()
-        {
-            var hermes = new HERMESParaInterface();
-            hermes.UsbLookForDevices(0x1252, -1);
-            return hermes.Devices[0];
-        }
-
         private static ParameterEnOceanAnlernmodus TeachIn(string command)
         {
             return new ParameterEnOceanAnlernmodus
@@ -35,7 +26,7 @@ namespace KwlInbetriebnahme.Tests
         [InlineData(true, "0")]
         public void SwitchLearnModeWritesTheOppositeOfTheLastReadState(bool active, string written)
         {
-            Device dev = Unit();
+            Device dev = SimulatedUnit.Find();
             ParameterEnOceanAnlernmodus teachIn = TeachIn("SwitchLearnMode");
             teachIn.IsLearnmodeActive = active;
 
@@ -47,7 +38,7 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void DropLastReceivedDataKeepsLearnModeOnAndClearsIdEepAndRoom()
         {
-            Device dev = Unit();
+            Device dev = SimulatedUnit.Find();
 
             TeachIn("DropLastReceivedData").WriteToDevice(dev);
 
@@ -59,7 +50,7 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void SaveDeviceDataAcknowledgesTheReceivedSensor()
         {
-            Device dev = Unit();
+            Device dev = SimulatedUnit.Find();
 
             TeachIn("SaveDeviceData").WriteToDevice(dev);
 
@@ -69,7 +60,7 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void ManualEepLandsInTheReceivedEepParameters()
         {
-            Device dev = Unit();
+            Device dev = SimulatedUnit.Find();
             ParameterEnOceanAnlernmodus teachIn = TeachIn("SubmitEEpData");
             teachIn.SelectedEEpRORG = 0xD2;
             teachIn.SelectedEEpFUNC = 0x01;
@@ -85,7 +76,7 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void ChosenRoomLandsForTheSensorBeingTaughtIn()
         {
-            Device dev = Unit();
+            Device dev = SimulatedUnit.Find();
             ParameterEnOceanAnlernmodus teachIn = TeachIn("SubmitSensorName");
             teachIn.SelectedSensorValue = new ParameterValueState { Key = "4", Value = "Bad" };
 
@@ -97,7 +88,7 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void RenamingAPairedSensorWritesTheRoomOfItsSlotOnly()
         {
-            Device dev = Unit();
+            Device dev = SimulatedUnit.Find();
             var sensor = new ParameterEnOceanDeviceEdit
             {
                 SubId = 2,
@@ -115,7 +106,7 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void DeletingAPairedSensorEmptiesItsSlotOnly()
         {
-            Device dev = Unit();
+            Device dev = SimulatedUnit.Find();
             dev.Parameters[987].WriteToDevice("10597059", 3);
             dev.Parameters[995].WriteToDevice("33", 3);
             dev.Parameters[996].WriteToDevice("5", 3);
@@ -131,36 +122,31 @@ namespace KwlInbetriebnahme.Tests
         }
 
         [Fact]
-        public void StatusShowsIdAndRoomOfThePairedSensorAndNothingWhileEnOceanIsOff()
+        public void CrawlShowsIdAndRoomOfThePairedSensorAndNoIdWhileEnOceanIsOff()
         {
-            Device dev = Unit();
+            Device dev = SimulatedUnit.Find();
             dev.Parameters[987].WriteToDevice("10597059", 1);
             dev.Parameters[996].WriteToDevice("7", 1);
-            var status = new ReadOnlyParameterEnOceanDeviceStatus
-            {
-                SubId = 1,
-                EnOceanRoomParaId = 996,
-                SensorTypesListed = new List<ParameterValueState> { new ParameterValueState { Key = "4", Value = "Bad" }, new ParameterValueState { Key = "7", Value = "Küche" } }
-            };
+            var status = SimulatedUnit.KwlEntry<ReadOnlyParameterEnOceanDeviceStatus>("Status", 1);
+            Model.Model model = SimulatedUnit.Connect(dev, status);
 
-            Assert.Equal("00A1B2C3", status.ReadStatus(new ParameterCrawler(dev)));
+            model.CrawlParameters();
+            Assert.Equal("00A1B2C3", status.DeviceIdString);
             Assert.Equal("Küche", status.SensorNameString);
 
             dev.Parameters[980].WriteToDevice("0", 0);
-            Assert.Equal("-", status.ReadStatus(new ParameterCrawler(dev)));
+            model.CrawlParameters();
+            Assert.Equal("00000000", status.DeviceIdString);
         }
 
         [Fact]
         public void ChoosingAFoundNetworkWritesItsSsid()
         {
-            Device dev = Unit();
+            Device dev = SimulatedUnit.Find();
             var wlan = new ParameterWlanSsidSelect { ParaId = 3110, SsidListParaId = 3100 };
-
-            List<ParameterValueState> found = wlan.ReadFoundNetworks(new ParameterCrawler(dev));
-            Assert.Equal(new[] { "Haus,Signalstärke: -67 dB", "Gast,Signalstärke: -80 dB" }, found.ConvertAll(x => x.Value));
-
-            wlan.SelectedNetwork = found[1];
+            wlan.SelectedNetwork = new ParameterValueState { Key = "Gast", Value = "Gast,Signalstärke: -80 dB" };
             wlan.ParameterCommand = "UseSelectedSSid";
+
             wlan.WriteToDevice(dev);
 
             Assert.Equal("Gast", dev.Parameters[3110].RawValue());

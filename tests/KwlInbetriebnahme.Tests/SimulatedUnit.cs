@@ -1,3 +1,4 @@
+using System.Linq;
 using HERMES.Interface;
 
 namespace KwlInbetriebnahme.Tests
@@ -27,6 +28,14 @@ namespace KwlInbetriebnahme.Tests
             model.CompleteParameterList.AddRange(parameters);
             model.Initialize(null, dev);
             return model;
+        }
+
+        /// <summary>
+        /// The entry of the shipped KWL content with the name at the sub-id.
+        /// </summary>
+        public static T KwlEntry<T>(string name, ushort subId = 0) where T : Model.ParameterBase
+        {
+            return Model.Model.ReadFromDir("KWL_Content_DE").CompleteParameterList.OfType<T>().Single(p => p.Name == name && p.SubId == subId);
         }
     }
 }
