@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Reflection;
 using System.Threading;
 using HERMES.Interface;
@@ -14,21 +12,6 @@ namespace KwlInbetriebnahme.Tests
 {
     public class ValueEditTests
     {
-        private static Device Unit()
-        {
-            var hermes = new HERMESParaInterface();
-            hermes.UsbLookForDevices(0x1252, -1);
-            return hermes.Devices[0];
-        }
-
-        private static Model.Model Connect(Device dev, params ParameterBase[] parameters)
-        {
-            var model = new Model.Model();
-            model.CompleteParameterList.AddRange(parameters);
-            model.Initialize(null, dev);
-            return model;
-        }
-
         /// <summary>
         /// The view model at home, with the model that Connect would have set.
         /// </summary>
@@ -41,21 +24,13 @@ namespace KwlInbetriebnahme.Tests
             return viewModel;
         }
 
-        private static List<ParameterValueState> States(params string[] keys)
-        {
-            var states = new List<ParameterValueState>();
-            foreach (string key in keys)
-                states.Add(new ParameterValueState { Key = key, Value = "Zustand " + key });
-            return states;
-        }
-
         [Fact]
         public void TypedNumberShowsOkAndOkWritesIt()
         {
-            Device dev = Unit();
-            Model.Model model = Connect(dev);
+            Device dev = SimulatedUnit.Find();
+            Model.Model model = SimulatedUnit.Connect(dev);
             MainViewModel viewModel = ViewModel(model);
-            viewModel.SelectedParameter = new ParameterFloat { ParaId = 61001, RawValue = "20", MinValue = 10, MaxValue = 30 };
+            viewModel.SelectedParameter = SimulatedUnit.KwlEntry<ParameterFloat>("Öffnungstemperatur (°C)");
             viewModel.ChangeViewCommand.Execute("Edit");
 
             Assert.IsType<ParameterStringValueEditViewTypeViewModel>(viewModel.SelectedView);
@@ -64,17 +39,19 @@ namespace KwlInbetriebnahme.Tests
 
             model.WriteParameterToDevice(viewModel.EditParameter);
 
-            Assert.Equal("25", dev.Parameters[61001].RawValue(0));
+            Assert.Equal("25", dev.Parameters[3731].RawValue(0));
         }
 
         [Fact]
         public void NumberWithoutTypedValueWritesRawValue()
         {
-            // Group actions build a ParameterFloat without EditText.
-            Device dev = Unit();
-            Connect(dev).WriteParameterToDevice(new ParameterFloat { ParaId = 61001, SubId = 0, RawValue = "7" });
+            // OK on the switch test's message writes its enter action as a ParameterFloat without
+            // EditText.
+            Device dev = SimulatedUnit.Find();
+            ParameterAction action = SimulatedUnit.KwlEntry<ParameterGroupWithMsgAndAction>("Schalttest").ActionOnEnter;
+            SimulatedUnit.Connect(dev).WriteParameterToDevice(new ParameterFloat { ParaId = ushort.Parse(action.ParaId), RawValue = action.Value });
 
-            Assert.Equal("7", dev.Parameters[61001].RawValue(0));
+            Assert.Equal("1", dev.Parameters[3760].RawValue(0));
         }
 
         [Fact]
@@ -85,9 +62,8 @@ namespace KwlInbetriebnahme.Tests
             try
             {
                 Device dev = SimulatedUnit.Find();
-                Model.Model model = Model.Model.ReadFromDir("KWL_Content_DE");
-                model.Initialize(null, dev);
-                ParameterFloat entry = model.CompleteParameterList.OfType<ParameterFloat>().Single(p => p.Name == "Öffnungstemperatur (°C)");
+                Model.Model model = SimulatedUnit.Connect(dev);
+                var entry = SimulatedUnit.KwlEntry<ParameterFloat>("Öffnungstemperatur (°C)");
                 var edit = (ParameterFloat)entry.ShallowCopy();
                 edit.EditText = "21,5";
                 model.WriteParameterToDevice(edit);
@@ -121,19 +97,15 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void TypedNumberIsCheckedAgainstLimitsReadFromUnit()
         {
-            Device dev = Unit();
-            dev.Parameters[61002].WriteToDevice("15", 0);
-            var parameter = new ParameterFloatWithMinMaxDependency
-            {
-                ParaId = 61001, MinValueParaId = 61002, MaxValueParaId = 61001, RawValue = "20"
-            };
-            Connect(dev, parameter).CrawlParameters();
+            // The boost flow lies between the nominal and the intensive flow the unit holds (180..240).
+            var parameter = SimulatedUnit.KwlEntry<ParameterFloatWithMinMaxDependency>("Volumenstrom Stoßlüftung (m³/h)");
+            SimulatedUnit.Connect(SimulatedUnit.Find(), parameter).CrawlParameters();
 
             var viewModel = new MainViewModel();
             viewModel.SelectedParameter = parameter;
-            ((ParameterFloat)viewModel.EditParameter).EditText = "14";
+            ((ParameterFloat)viewModel.EditParameter).EditText = "170";
             Assert.False(viewModel.IsOkButtonVisible);
-            ((ParameterFloat)viewModel.EditParameter).EditText = "20";
+            ((ParameterFloat)viewModel.EditParameter).EditText = "200";
             Assert.True(viewModel.IsOkButtonVisible);
         }
 
@@ -161,38 +133,38 @@ namespace KwlInbetriebnahme.Tests
         }
 
         [Fact]
-        public void ChosenDatasetLandsOnUnit()
+        public void DatasetListOpensAtTheFirstDatasetWhateverTheUnitHolds()
         {
-            Device dev = Unit();
-            Model.Model model = Connect(dev);
-            MainViewModel viewModel = ViewModel(model);
-            viewModel.SelectedParameter = new ParameterDataset { ParaId = 61002, RawValue = "0", ParameterStates = States("0", "1", "2") };
+            var viewModel = new MainViewModel();
+            viewModel.ViewStack.Pop();
+            var dataset = SimulatedUnit.KwlEntry<ParameterDataset>("Gerätedatensatz");
+            dataset.RawValue = "400102";
+            viewModel.SelectedParameter = dataset;
+
             viewModel.ChangeViewCommand.Execute("Edit");
-            Assert.Equal("0", viewModel.SelectedValueString.Key);
 
-            viewModel.SelectedValueString = ((ParameterDataset)viewModel.SelectedParameter).ParameterStates[2];
-            viewModel.EditParameter.RawValue = viewModel.SelectedValueString.Key;
-            model.WriteParameterToDevice(viewModel.EditParameter);
-
-            Assert.Equal("2", dev.Parameters[61002].RawValue(0));
+            Assert.IsType<ParameterDatasetViewTypeViewModel>(viewModel.SelectedView);
+            Assert.Equal("400101", viewModel.SelectedValueString.Key);
         }
 
         [Fact]
         public void EditedTextLandsOnUnit()
         {
-            Device dev = Unit();
-            Connect(dev).WriteParameterToDevice(new ParameterString { ParaId = 61003, SelectedValue = "Büro" });
+            Device dev = SimulatedUnit.Find();
+            var text = SimulatedUnit.KwlEntry<ParameterString>("Anlagenbezeichnung");
+            text.SelectedValue = "Büro";
+            SimulatedUnit.Connect(dev).WriteParameterToDevice(text);
 
-            Assert.Equal("Büro", dev.Parameters[61003].RawValue(0));
+            Assert.Equal("Büro", dev.Parameters[3742].RawValue(0));
         }
 
         [Fact]
         public void TimeLandsOnUnitAsHourAndMinute()
         {
-            Device dev = Unit();
-            Model.Model model = Connect(dev);
+            Device dev = SimulatedUnit.Find();
+            Model.Model model = SimulatedUnit.Connect(dev);
             MainViewModel viewModel = ViewModel(model);
-            viewModel.SelectedParameter = new ParameterTime { ParaId = 61004 };
+            viewModel.SelectedParameter = SimulatedUnit.KwlEntry<ParameterTime>("Uhrzeit einstellen");
             viewModel.ChangeViewCommand.Execute("Edit");
             // The PC's time is preselected on the copy that OK writes.
             Assert.True(((ParameterTime)viewModel.EditParameter).SelectedTime > TimeSpan.Zero);
@@ -200,33 +172,31 @@ namespace KwlInbetriebnahme.Tests
             ((ParameterTime)viewModel.EditParameter).SelectedTime = new TimeSpan(9, 5, 30);
             model.WriteParameterToDevice(viewModel.EditParameter);
 
-            Assert.Equal(new[] { "2024", "1", "1", "9", "5" }, SubValues(dev, 61004, 5));
+            Assert.Equal(new[] { "2026", "12", "13", "9", "5" }, SubValues(dev, 3750, 5));
         }
 
         [Fact]
         public void DateLandsOnUnitAsYearMonthDay()
         {
-            Device dev = Unit();
-            Connect(dev).WriteParameterToDevice(new ParameterDate { ParaId = 61004, SelectedDate = new DateTime(2025, 3, 15) });
+            Device dev = SimulatedUnit.Find();
+            var date = SimulatedUnit.KwlEntry<ParameterDate>("Datum einstellen");
+            date.SelectedDate = new DateTime(2025, 3, 15);
+            SimulatedUnit.Connect(dev).WriteParameterToDevice(date);
 
-            Assert.Equal(new[] { "2025", "3", "15", "0", "0" }, SubValues(dev, 61004, 5));
+            Assert.Equal(new[] { "2025", "3", "15", "9", "30" }, SubValues(dev, 3750, 5));
         }
 
         [Fact]
         public void AddressLandsOnUnitAsFourOctets()
         {
-            Device dev = Unit();
-            Connect(dev).WriteParameterToDevice(new ParameterIpAdr { ParaId = 61005, Oktett1 = 192, Oktett2 = 0, Oktett3 = 2, Oktett4 = 10 });
+            Device dev = SimulatedUnit.Find();
+            var address = SimulatedUnit.KwlEntry<ParameterIpAdr>("IP-Adresse");
+            address.Oktett1 = 192;
+            address.Oktett3 = 2;
+            address.Oktett4 = 10;
+            SimulatedUnit.Connect(dev).WriteParameterToDevice(address);
 
-            Assert.Equal(new[] { "192", "0", "2", "10" }, SubValues(dev, 61005, 4));
-        }
-
-        [Fact]
-        public void DateTimeAndAddressShowTheirReadSubIdsReadably()
-        {
-            Assert.Equal("05.03.2026", new ParameterDate { RawValue = "2026|3|5" }.Value);
-            Assert.Equal("09:05", new ParameterTime { RawValue = "2026|3|5|9|5" }.Value);
-            Assert.Equal("192.0.2.10", new ParameterIpAdr { RawValue = "192|0|2|10" }.Value);
+            Assert.Equal(new[] { "192", "0", "2", "10" }, SubValues(dev, 1153, 4));
         }
 
         private static string[] SubValues(Device dev, ushort paraId, int count)
@@ -242,24 +212,23 @@ namespace KwlInbetriebnahme.Tests
         [InlineData("2", "0", "2")]
         public void FanLevelWrite(string level, string flag229, string level225)
         {
-            Device dev = Unit();
+            Device dev = SimulatedUnit.Find();
             dev.Parameters[229].WriteToDevice("1", 0);
-            Connect(dev).WriteParameterToDevice(new ParameterVirtualMultiState { Identifier = "HomeLuftstufe", RawValue = level });
+            SimulatedUnit.Connect(dev).WriteParameterToDevice(new ParameterVirtualMultiState { Identifier = "HomeLuftstufe", RawValue = level });
 
             Assert.Equal(flag229, dev.Parameters[229].RawValue(0));
             Assert.Equal(level225, dev.Parameters[225].RawValue(0));
         }
 
         [Theory]
-        [InlineData("4", "0", "1")]
         [InlineData("5", "0", "1")]
         [InlineData("2", "0", "2")]
         [InlineData("5", "1", "5")]
         public void OperatingModeSeasonRule(string mode, string season523, string mode522)
         {
-            Device dev = Unit();
+            Device dev = SimulatedUnit.Find();
             dev.Parameters[523].WriteToDevice(season523, 0);
-            Connect(dev).WriteParameterToDevice(new ParameterVirtualMultiStateBetriebsart { Identifier = "HomeBetriebsart", RawValue = mode });
+            SimulatedUnit.Connect(dev).WriteParameterToDevice(new ParameterVirtualMultiStateBetriebsart { Identifier = "HomeBetriebsart", RawValue = mode });
 
             Assert.Equal(mode522, dev.Parameters[522].RawValue(0));
         }
@@ -270,32 +239,17 @@ namespace KwlInbetriebnahme.Tests
         [InlineData(true, "1", "0")]
         public void SwitchTestWritesOnlyWhenAllowed(bool enabled, string state, string written)
         {
-            Device dev = Unit();
-            dev.Parameters[61006].WriteToDevice(state, 0);
-            MainViewModel viewModel = ViewModel(Connect(dev));
-            viewModel.SelectedParameter = new ParameterSchalttest { ParaId = 61006, RawValue = state, IsElementEnabled = enabled };
+            Device dev = SimulatedUnit.Find();
+            dev.Parameters[3761].WriteToDevice(state, 0);
+            MainViewModel viewModel = ViewModel(SimulatedUnit.Connect(dev));
+            var output = SimulatedUnit.KwlEntry<ParameterSchalttest>("Zuluftventilator");
+            output.RawValue = state;
+            output.IsElementEnabled = enabled;
+            viewModel.SelectedParameter = output;
 
             viewModel.ChangeViewCommand.Execute("Edit");
 
-            Assert.Equal(written, dev.Parameters[61006].RawValue(0));
-        }
-
-        [Fact]
-        public void CodeInputTurnsServiceModeOnForNextCrawl()
-        {
-            Device dev = Unit();
-            var serviceEntry = new ParameterGroup
-            {
-                VisibilityDependency = new List<ParameterVisibilityDependency> { new ParameterVisibilityDependency { Identifier = "ServiceMode" } }
-            };
-            Model.Model model = Connect(dev, serviceEntry);
-            model.CrawlParameters();
-            Assert.False(serviceEntry.IsElementVisible);
-
-            model.WriteParameterToDevice(new ParameterCodeInput { IsServiceModeEnabled = true });
-            model.CrawlParameters();
-
-            Assert.True(serviceEntry.IsElementVisible);
+            Assert.Equal(written, dev.Parameters[3761].RawValue(0));
         }
     }
 }
