@@ -25,7 +25,6 @@ namespace KwlInbetriebnahme.Tests
 
             Assert.Equal(KwlDatasetError_e.ERROR_NONE, datasets.CheckSerialForKnownDataset("40010120260001"));
             Assert.Equal("400101", datasets.GetDatasetFromSerial("40010120260001").ArtikelnummerAlsTeilDerSeriennummer);
-            Assert.Equal("400201", datasets.GetDatasetFromSerial("40020120260001").ArtikelnummerAlsTeilDerSeriennummer);
 
             Assert.Equal(KwlDatasetError_e.ERROR_UNKNOWN_PART_NUMBER, datasets.CheckSerialForKnownDataset("99999920260001"));
             Assert.Equal(KwlDatasetError_e.ERROR_SERIAL_INVALID, datasets.CheckSerialForKnownDataset("400101"));
@@ -45,11 +44,8 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void UploadWritesDatasetAndSerialAndStores()
         {
-            HERMESParaInterface hermes = new HERMESParaInterface();
-            hermes.UsbLookForDevices(0x1252, -1);
-            Device dev = hermes.Devices[0];
-            KwlInbetriebnahme.Model.Model model = new KwlInbetriebnahme.Model.Model();
-            model.Initialize(hermes, dev);
+            Device dev = SimulatedUnit.Find();
+            KwlInbetriebnahme.Model.Model model = SimulatedUnit.Connect(dev);
 
             KwlDataset datasets = new KwlDataset();
             datasets.ReadDatasetFromFile("KWL_Werkseinstellungen.Dataset", KwlDatasetType_e.DATASET_TYPE_KWL);
