@@ -15,13 +15,6 @@ namespace KwlInbetriebnahme.Tests
         private const string Werktag = "24|32|3|32|68|2|68|88|3|88|96|2";
         private const string Wochenende = "0|32|2|32|40|3|40|88|3|88|96|2";
 
-        private static Device Unit()
-        {
-            var hermes = new HERMESParaInterface();
-            hermes.UsbLookForDevices(0x1252, -1);
-            return hermes.Devices[0];
-        }
-
         private static string DayOnUnit(Device dev, int day)
         {
             DeviceParameter p = dev.Parameters[(ushort)(1600 + day)];
@@ -77,7 +70,7 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void ReadingFillsWeekAndCurrentDayIsFirstChosenDay()
         {
-            ParameterScheduleEdit schedule = ReadWeek(Unit(), new ParameterScheduleEdit());
+            ParameterScheduleEdit schedule = ReadWeek(SimulatedUnit.Find(), new ParameterScheduleEdit());
 
             schedule.AuswahlTageBoolean[5] = true;
             Assert.Equal(40, schedule.ZeitprogrammAktuellerTag.Segment[1].EndZeit);
@@ -90,7 +83,7 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void WriteLandsDayOnEachChosenDayAndLeavesOthers()
         {
-            Device dev = Unit();
+            Device dev = SimulatedUnit.Find();
             ParameterScheduleEdit schedule = ReadWeek(dev, new ParameterScheduleEdit());
             var zp = new ZeitprogrammEdit();
             for (int s = 0; s < 4; s++)
@@ -110,7 +103,7 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void CopyLandsSourceDayOnTargetDays()
         {
-            Device dev = Unit();
+            Device dev = SimulatedUnit.Find();
             ParameterScheduleCopy copy = ReadWeek(dev, new ParameterScheduleCopy());
             copy.AuswahlTageBoolean[6] = true;
             var zp = new ZeitprogrammEdit();
@@ -128,7 +121,7 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void GraphPointsFollowSegments()
         {
-            ParameterScheduleEdit schedule = ReadWeek(Unit(), new ParameterScheduleEdit());
+            ParameterScheduleEdit schedule = ReadWeek(SimulatedUnit.Find(), new ParameterScheduleEdit());
 
             schedule.CreateGraphDataFromSchedule(schedule.ZeitprogrammAktuellerTag);
 
