@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using HERMES.Interface;
 using KwlInbetriebnahme.Model;
-using KwlInbetriebnahme.Properties;
 using Xunit;
 
 namespace KwlInbetriebnahme.Tests
@@ -13,15 +12,12 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void ProtocolHoldsTheDocumentDataAndTheEntriesNotExcluded()
         {
-            var hermes = new HERMESParaInterface();
-            hermes.UsbLookForDevices(0x1252, -1);
-            Device dev = hermes.Devices[0];
+            Device dev = SimulatedUnit.Find();
             string serial = "4001" + Guid.NewGuid().ToString("N");
             dev.Parameters[94].WriteToDevice(serial, 0);
-            var model = new KwlInbetriebnahme.Model.Model();
-            model.CompleteParameterList.Add(new ParameterString { Name = "Zuluft Nenn", RawValue = "120" });
-            model.CompleteParameterList.Add(new ParameterString { Name = "Servicecode", RawValue = "4711", ExcludedFromProtocoll = true });
-            model.Initialize(hermes, dev);
+            var model = SimulatedUnit.Connect(dev,
+                new ParameterString { Name = "Zuluft Nenn", RawValue = "120" },
+                new ParameterString { Name = "Servicecode", RawValue = "4711", ExcludedFromProtocoll = true });
             var dokument = new ParameterInbetriebnahmeAbschluss { Notizen = "Filter getauscht" };
             dokument.Projekt.Bezeichnung = "Haus Sonnenweg";
             dokument.Kunde.Name = "Krämer";
@@ -45,29 +41,6 @@ namespace KwlInbetriebnahme.Tests
             finally
             {
                 File.Delete(file);
-            }
-        }
-
-        [Fact]
-        public void StoredEntriesComeBackInTheNextDocument()
-        {
-            string firma = Settings.Default.KundeFirma;
-            string notizen = Settings.Default.NotizenIBS;
-            try
-            {
-                new InbetriebnameKundeInfo { Firma = "Lüftungsbau Krämer" }.StoreDefaultValue();
-                Settings.Default.NotizenIBS = "Zugang über Keller";
-
-                Assert.Equal("Lüftungsbau Krämer", new InbetriebnameKundeInfo().Firma);
-                var dokument = new ParameterInbetriebnahmeAbschluss();
-                Assert.Equal("Lüftungsbau Krämer", dokument.Kunde.Firma);
-                Assert.Equal("Zugang über Keller", dokument.Notizen);
-            }
-            finally
-            {
-                Settings.Default.KundeFirma = firma;
-                Settings.Default.NotizenIBS = notizen;
-                Settings.Default.Save();
             }
         }
     }

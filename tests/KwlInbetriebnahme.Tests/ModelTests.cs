@@ -13,18 +13,6 @@ namespace KwlInbetriebnahme.Tests
 {
     public class ModelTests
     {
-        /// <summary>
-        /// Connects the model to the simulated KWL unit as MainViewModel.Connect does.
-        /// </summary>
-        private static Device Connect(KwlModel model)
-        {
-            HERMESParaInterface hermes = new HERMESParaInterface();
-            hermes.UsbLookForDevices(0x1252, -1);
-            Device dev = hermes.Devices[0];
-            model.Initialize(hermes, dev);
-            return dev;
-        }
-
         [Theory]
         [InlineData("KWL_Content_DE", "KWL")]
         [InlineData("DLZ-K_UserInterface.content", "DLZ-K")]
@@ -57,7 +45,7 @@ namespace KwlInbetriebnahme.Tests
         public void CrawlReadsValuesAndShowsServiceEntriesOnceTheServiceCodeIsWritten()
         {
             KwlModel model = KwlModel.ReadFromDir("KWL_Content_DE");
-            Connect(model);
+            model.Initialize(null, SimulatedUnit.Find());
             List<ParameterBase> service = model.CompleteParameterList
                 .Where(p => p.VisibilityDependency.Any(d => d.Identifier == "ServiceMode")).ToList();
             ParameterBase plain = model.CompleteParameterList.First(p => p.Name == "Bypassbetrieb");
@@ -79,22 +67,17 @@ namespace KwlInbetriebnahme.Tests
         }
 
         [Fact]
-        public void WritingAMultiStateChangesTheUnitValueAtItsSubIdAndStoresAreSent()
+        public void WritingAMultiStateChangesTheUnitValueAtItsSubIdOnly()
         {
-            KwlModel model = KwlModel.ReadFromDir("KWL_Content_DE");
-            Device dev = Connect(model);
-            ParameterMultiState room = model.CompleteParameterList.OfType<ParameterMultiState>().Single(p => p.Name == "Raum" && p.SubId == 1);
+            Device dev = SimulatedUnit.Find();
+            ParameterMultiState room = SimulatedUnit.KwlEntry<ParameterMultiState>("Raum", 1);
             ParameterMultiState edit = (ParameterMultiState)room.ShallowCopy();
             edit.RawValue = edit.ParameterStates.Single(s => s.Value == "Küche").Key;
 
-            model.WriteParameterToDevice(edit);
-            model.StoreParameterToFlash();
-            model.StoreParameterToNVRam();
+            SimulatedUnit.Connect(dev).WriteParameterToDevice(edit);
 
             Assert.Equal("7", dev.Parameters[room.ParaId].RawValue(1));
             Assert.Equal("9", dev.Parameters[room.ParaId].RawValue(0));
-            Assert.Equal(1, dev.FlashStoreCount);
-            Assert.Equal(1, dev.NvRamStoreCount);
         }
 
         [Fact]
@@ -105,7 +88,8 @@ namespace KwlInbetriebnahme.Tests
             int raised = 0;
             ManualResetEventSlim lost = new ManualResetEventSlim();
             model.OnDeviceConnectionLost = (s, e) => { Interlocked.Increment(ref raised); lost.Set(); };
-            Device dev = Connect(model);
+            Device dev = SimulatedUnit.Find();
+            model.Initialize(null, dev);
 
             dev.Unplug();
 

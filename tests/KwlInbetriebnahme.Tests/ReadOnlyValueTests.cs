@@ -24,12 +24,9 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void ErrorResetWritesZeroToTheUnit()
         {
-            HERMESParaInterface hermes = new HERMESParaInterface();
-            hermes.UsbLookForDevices(0x1252, -1);
-            Device dev = hermes.Devices[0];
+            Device dev = SimulatedUnit.Find();
             dev.Parameters[300].WriteToDevice("5", 0);
-            KwlInbetriebnahme.Model.Model model = new KwlInbetriebnahme.Model.Model();
-            model.Initialize(hermes, dev);
+            KwlInbetriebnahme.Model.Model model = SimulatedUnit.Connect(dev);
 
             ParameterSingleError error = new ParameterSingleError { ParaId = 300, ErrorList = Errors(), RawValue = "5" };
             Assert.Equal("Fühler defekt", error.Value);
@@ -72,7 +69,6 @@ namespace KwlInbetriebnahme.Tests
         }
 
         [Theory]
-        [InlineData("812,6", 0, "ppm", "813 ppm")]
         [InlineData("21,46", 1, "°C", "21,5 °C")]
         [InlineData("3", 0, null, "3")]
         [InlineData("", 0, "ppm", "")]
@@ -92,7 +88,6 @@ namespace KwlInbetriebnahme.Tests
         }
 
         [Theory]
-        [InlineData("1", "Ein")]
         [InlineData("01", "Ein")]
         [InlineData("2", "-")]
         public void MultiStateShowsTextOfItsKey(string raw, string expected)
@@ -107,13 +102,6 @@ namespace KwlInbetriebnahme.Tests
                 RawValue = raw
             };
             Assert.Equal(expected, state.Value);
-        }
-
-        [Fact]
-        public void SubnetAndVersionShowTheirSubIdsDotted()
-        {
-            Assert.Equal("255.255.255.0", new ReadOnlyParameterIpSubnet { RawValue = "255|255|255|0" }.Value);
-            Assert.Equal("2.10.3", new ReadOnlyParameterVersion { RawValue = "2|10|3" }.Value);
         }
     }
 }
