@@ -89,13 +89,9 @@ namespace KwlInbetriebnahme.Tests
         public void RenamingAPairedSensorWritesTheRoomOfItsSlotOnly()
         {
             Device dev = SimulatedUnit.Find();
-            var sensor = new ParameterEnOceanDeviceEdit
-            {
-                SubId = 2,
-                EnOceanRoomParaId = 996,
-                ParameterCommand = "SubmitSensorName",
-                SelectedSensorValue = new ParameterValueState { Key = "7", Value = "Küche" }
-            };
+            var sensor = SimulatedUnit.KwlEntry<ParameterEnOceanDeviceEdit>("Raum ändern", 2);
+            sensor.ParameterCommand = "SubmitSensorName";
+            sensor.SelectedSensorValue = sensor.SensorTypesListed.Find(room => room.Value == "Küche");
 
             sensor.WriteToDevice(dev);
 
@@ -111,7 +107,8 @@ namespace KwlInbetriebnahme.Tests
             dev.Parameters[995].WriteToDevice("33", 3);
             dev.Parameters[996].WriteToDevice("5", 3);
             dev.Parameters[987].WriteToDevice("4711", 4);
-            var sensor = new ParameterEnOceanDeviceEdit { SubId = 3, EnOceanRoomParaId = 996, ParameterCommand = "DeleteDevice" };
+            var sensor = SimulatedUnit.KwlEntry<ParameterEnOceanDeviceEdit>("Raum ändern", 3);
+            sensor.ParameterCommand = "DeleteDevice";
 
             sensor.WriteToDevice(dev);
 

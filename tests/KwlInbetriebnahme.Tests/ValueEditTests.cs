@@ -13,14 +13,17 @@ namespace KwlInbetriebnahme.Tests
     public class ValueEditTests
     {
         /// <summary>
-        /// The view model at home, with the model that Connect would have set.
+        /// The view model at home, with the model that Connect would have set, after choosing the
+        /// entry in a list (SelectedParameter, then ChangeViewCommand "Edit").
         /// </summary>
-        private static MainViewModel ViewModel(Model.Model model)
+        private static MainViewModel Edit(Model.Model model, ParameterBase entry)
         {
             var viewModel = new MainViewModel();
             viewModel.ViewStack.Pop();
             typeof(MainViewModel).GetField("KwlModel", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(viewModel, model);
+            viewModel.SelectedParameter = entry;
+            viewModel.ChangeViewCommand.Execute("Edit");
             return viewModel;
         }
 
@@ -29,9 +32,7 @@ namespace KwlInbetriebnahme.Tests
         {
             Device dev = SimulatedUnit.Find();
             Model.Model model = SimulatedUnit.Connect(dev);
-            MainViewModel viewModel = ViewModel(model);
-            viewModel.SelectedParameter = SimulatedUnit.KwlEntry<ParameterFloat>("Öffnungstemperatur (°C)");
-            viewModel.ChangeViewCommand.Execute("Edit");
+            MainViewModel viewModel = Edit(model, SimulatedUnit.KwlEntry<ParameterFloat>("Öffnungstemperatur (°C)"));
 
             Assert.IsType<ParameterStringValueEditViewTypeViewModel>(viewModel.SelectedView);
             ((ParameterFloat)viewModel.EditParameter).EditText = "25";
@@ -112,10 +113,7 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void PlusAndMinusStopAtLimits()
         {
-            var viewModel = new MainViewModel();
-            viewModel.ViewStack.Pop();
-            viewModel.SelectedParameter = new ParameterVirtualFloat { RawValue = "8", MinValue = 0, MaxValue = 10, Increment = 4 };
-            viewModel.ChangeViewCommand.Execute("Edit");
+            MainViewModel viewModel = Edit(null, new ParameterVirtualFloat { RawValue = "8", MinValue = 0, MaxValue = 10, Increment = 4 });
             Assert.IsType<ParameterEditViewTypeViewModel>(viewModel.SelectedView);
             var copy = (EditableParameterBase)viewModel.EditParameter;
 
@@ -135,13 +133,10 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void DatasetListOpensAtTheFirstDatasetWhateverTheUnitHolds()
         {
-            var viewModel = new MainViewModel();
-            viewModel.ViewStack.Pop();
             var dataset = SimulatedUnit.KwlEntry<ParameterDataset>("Gerätedatensatz");
             dataset.RawValue = "400102";
-            viewModel.SelectedParameter = dataset;
 
-            viewModel.ChangeViewCommand.Execute("Edit");
+            MainViewModel viewModel = Edit(null, dataset);
 
             Assert.IsType<ParameterDatasetViewTypeViewModel>(viewModel.SelectedView);
             Assert.Equal("400101", viewModel.SelectedValueString.Key);
@@ -163,9 +158,7 @@ namespace KwlInbetriebnahme.Tests
         {
             Device dev = SimulatedUnit.Find();
             Model.Model model = SimulatedUnit.Connect(dev);
-            MainViewModel viewModel = ViewModel(model);
-            viewModel.SelectedParameter = SimulatedUnit.KwlEntry<ParameterTime>("Uhrzeit einstellen");
-            viewModel.ChangeViewCommand.Execute("Edit");
+            MainViewModel viewModel = Edit(model, SimulatedUnit.KwlEntry<ParameterTime>("Uhrzeit einstellen"));
             // The PC's time is preselected on the copy that OK writes.
             Assert.True(((ParameterTime)viewModel.EditParameter).SelectedTime > TimeSpan.Zero);
 
@@ -241,13 +234,11 @@ namespace KwlInbetriebnahme.Tests
         {
             Device dev = SimulatedUnit.Find();
             dev.Parameters[3761].WriteToDevice(state, 0);
-            MainViewModel viewModel = ViewModel(SimulatedUnit.Connect(dev));
             var output = SimulatedUnit.KwlEntry<ParameterSchalttest>("Zuluftventilator");
             output.RawValue = state;
             output.IsElementEnabled = enabled;
-            viewModel.SelectedParameter = output;
 
-            viewModel.ChangeViewCommand.Execute("Edit");
+            Edit(SimulatedUnit.Connect(dev), output);
 
             Assert.Equal(written, dev.Parameters[3761].RawValue(0));
         }
