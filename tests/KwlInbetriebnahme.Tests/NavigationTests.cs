@@ -21,17 +21,11 @@ namespace KwlInbetriebnahme.Tests
         /// </summary>
         private static MainViewModel Connected(out Model.Model model, out Device dev)
         {
-            var hermes = new HERMESParaInterface();
-            hermes.UsbLookForDevices(0x1252, -1);
-            dev = hermes.Devices[0];
+            dev = SimulatedUnit.Find();
             model = Model.Model.AddDokumentationParameter(Model.Model.ReadFromDir("KWL_Content_DE"), "Documents");
-            model.Initialize(hermes, dev);
+            model.Initialize(null, dev);
             model.CrawlParameters();
-
-            var viewModel = new MainViewModel();
-            typeof(MainViewModel).GetField("KwlModel", Intern).SetValue(viewModel, model);
-            viewModel.ViewStack.Pop();
-            return viewModel;
+            return SimulatedUnit.ViewModel(model);
         }
 
         private static void Open(MainViewModel viewModel, Model.Model model, string name)
