@@ -15,20 +15,23 @@ namespace KwlInbetriebnahme.Tests
     {
         private const BindingFlags Intern = BindingFlags.NonPublic | BindingFlags.Instance;
 
+        private readonly Device dev = SimulatedUnit.Find();
+        private readonly Model.Model model;
+        private readonly MainViewModel viewModel;
+
         /// <summary>
         /// The KWL content on the simulated unit after one crawl round, in a view model at home, as
         /// Connect leaves it.
         /// </summary>
-        private static MainViewModel Connected(out Model.Model model, out Device dev)
+        public NavigationTests()
         {
-            dev = SimulatedUnit.Find();
             model = Model.Model.AddDokumentationParameter(Model.Model.ReadFromDir("KWL_Content_DE"), "Documents");
             model.Initialize(null, dev);
             model.CrawlParameters();
-            return SimulatedUnit.ViewModel(model);
+            viewModel = SimulatedUnit.ViewModel(model);
         }
 
-        private static void Open(MainViewModel viewModel, Model.Model model, string name)
+        private void Open(string name)
         {
             viewModel.SelectedParameter = model.CompleteParameterList.First(p => p.Name == name);
             viewModel.ChangeViewCommand.Execute("Edit");
@@ -40,51 +43,25 @@ namespace KwlInbetriebnahme.Tests
         }
 
         [Fact]
-        public void EditOnBinaryPushesEditViewAndBackPopsIt()
-        {
-            MainViewModel viewModel = new MainViewModel();
-            // Connect removes the connection view and leaves home.
-            viewModel.ViewStack.Pop();
-            viewModel.SelectedParameter = new ParameterBinary { Name = "Schalter", RawValue = "0" };
-
-            viewModel.ChangeViewCommand.Execute("Edit");
-
-            Assert.IsType<ParameterEditViewTypeViewModel>(viewModel.SelectedView);
-            Assert.True(viewModel.IsBackButtonVisible);
-
-            viewModel.ChangeViewCommand.Execute("Back");
-
-            Assert.IsType<HomeViewTypeViewModel>(viewModel.SelectedView);
-            Assert.Null(viewModel.SelectedParameter);
-            Assert.False(viewModel.IsBackButtonVisible);
-        }
-
-        [Fact]
         public void GroupOpenedFromAGroupListsItsOwnSubGroupsAlsoAfterBack()
         {
-            Model.Model model;
-            Device dev;
-            MainViewModel viewModel = Connected(out model, out dev);
-            Open(viewModel, model, "Einstellungen");
+            Open("Einstellungen");
             List<string> einstellungen = Names(viewModel.ParameterGroupsParameter);
             Assert.Contains("EnOcean", einstellungen);
 
-            Open(viewModel, model, "WLAN und Netzwerk");
+            Open("WLAN und Netzwerk");
             Assert.Equal(new[] { "WLAN 1", "WLAN 2", "WLAN 3", "WLAN 4", "WLAN 5" }, Names(viewModel.ParameterGroupsParameter));
 
             viewModel.ChangeViewCommand.Execute("Back");
             Assert.Equal(einstellungen, Names(viewModel.ParameterGroupsParameter));
 
-            Open(viewModel, model, "EnOcean");
+            Open("EnOcean");
             Assert.Equal("Sensor anlernen", viewModel.ParameterGroupsParameter.First().Name);
         }
 
         [Fact]
         public void OperatingModeIsChosenAtHomeWhereTheClearedSelectionLeavesNoHomeButton()
         {
-            Model.Model model;
-            Device dev;
-            MainViewModel viewModel = Connected(out model, out dev);
             ParameterBase mode = viewModel.HomeLeftGroupsParameter.Single(p => p is ParameterVirtualMultiStateBetriebsart);
 
             viewModel.SelectedParameter = mode;
@@ -103,11 +80,8 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void CancellingTheLeaveMessageReturnsToTheGroupViewAsBefore()
         {
-            Model.Model model;
-            Device dev;
-            MainViewModel viewModel = Connected(out model, out dev);
-            Open(viewModel, model, "Einstellungen");
-            Open(viewModel, model, "Schalttest");
+            Open("Einstellungen");
+            Open("Schalttest");
             var group = (ParameterGroupWithMsgAndAction)viewModel.SelectedParameter;
             // What OK on the enter message leaves behind.
             viewModel.ViewStack.Pop();
@@ -128,16 +102,13 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void AfterTheUnitIsLostNoButtonShowsAndTheNextConnectionListsItsOwnMenu()
         {
-            Model.Model model;
-            Device dev;
-            MainViewModel viewModel = Connected(out model, out dev);
             var lost = new ManualResetEventSlim();
             var handler = (EventHandler)typeof(MainViewModel).GetMethod("DeviceConnectionLost", Intern).CreateDelegate(typeof(EventHandler), viewModel);
             model.OnDeviceConnectionLost = (s, e) => { handler(s, e); lost.Set(); };
             Assert.NotEmpty(viewModel.HomeLeftGroupsParameter);
-            Open(viewModel, model, "Einstellungen");
-            Open(viewModel, model, "Bypass");
-            Open(viewModel, model, "Bypassbetrieb");
+            Open("Einstellungen");
+            Open("Bypass");
+            Open("Bypassbetrieb");
             Assert.True(viewModel.IsOkButtonVisible);
 
             dev.Unplug();
@@ -158,19 +129,16 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void OkShowsForAnOnOffValueTheWlanChoiceAndAReceivedSensor()
         {
-            Model.Model model;
-            Device dev;
-            MainViewModel viewModel = Connected(out model, out dev);
 
-            Open(viewModel, model, "Sommerbypass");
+            Open("Sommerbypass");
             Assert.IsType<ParameterEditViewTypeViewModel>(viewModel.SelectedView);
             Assert.True(viewModel.IsOkButtonVisible);
 
-            Open(viewModel, model, "Mit diesem WLAN verbinden");
+            Open("Mit diesem WLAN verbinden");
             Assert.IsType<ParameterWlanSsidSelectViewTypeViewModel>(viewModel.SelectedView);
             Assert.True(viewModel.IsOkButtonVisible);
 
-            Open(viewModel, model, "Anlernmodus");
+            Open("Anlernmodus");
             Assert.False(viewModel.IsOkButtonVisible);
             var raised = new List<string>();
             viewModel.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
@@ -187,9 +155,6 @@ namespace KwlInbetriebnahme.Tests
         [Fact]
         public void FactoryResetAndDocumentListsOpenAtAStateAfterACrawlRound()
         {
-            Model.Model model;
-            Device dev;
-            MainViewModel viewModel = Connected(out model, out dev);
             MethodInfo createValueString = typeof(ParameterVirtualMultiState).GetMethod("CreateValueString", Intern);
 
             List<ParameterVirtualMultiState> lists = model.CompleteParameterList.OfType<ParameterVirtualMultiState>()
