@@ -1,5 +1,6 @@
 // Stand-in for the HERMES interface library (HERMES.Interface): one parameter of a simulated unit,
-// its values kept as text per sub-id.
+// its values kept as text per sub-id. A unit that holds 226 (the KWL unit) reports there the fan
+// level last written to 225.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -73,6 +74,8 @@ namespace HERMES.Interface
                     _values.Add("");
                 _values[subId] = value ?? "";
             }
+            if (ParaId == 225 && _device.ParameterExists(226))
+                _device.Parameters[226].WriteToDevice(value, subId);
         }
 
         /// <summary>

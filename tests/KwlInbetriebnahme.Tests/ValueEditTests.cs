@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using System.Threading;
 using HERMES.Interface;
 using KwlInbetriebnahme.Generic;
@@ -199,14 +200,20 @@ namespace KwlInbetriebnahme.Tests
         [Theory]
         [InlineData("5", "1", "3")]
         [InlineData("2", "0", "2")]
-        public void FanLevelWrite(string level, string flag229, string level225)
+        public void FanLevelWriteIsReadBackInTheNextCrawlRound(string level, string flag229, string level225)
         {
             Device dev = SimulatedUnit.Find();
             dev.Parameters[229].WriteToDevice("1", 0);
-            SimulatedUnit.Connect(dev).WriteParameterToDevice(new ParameterVirtualMultiState { Identifier = "HomeLuftstufe", RawValue = level });
+            var fanLevel = SimulatedUnit.KwlEntry<ParameterVirtualMultiState>("Lüftungsstufe");
+            fanLevel.RawValue = level;
+            SimulatedUnit.Connect(dev).WriteParameterToDevice(fanLevel);
 
             Assert.Equal(flag229, dev.Parameters[229].RawValue(0));
             Assert.Equal(level225, dev.Parameters[225].RawValue(0));
+            // The value a crawl round gives the entry (it hands it over through the WPF dispatcher,
+            // which does not run here).
+            Assert.Equal(level, typeof(ParameterVirtualMultiState).GetMethod("CreateValueString", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(fanLevel, new object[] { fanLevel.Identifier, new ParameterCrawler(dev) }));
         }
 
         [Theory]
