@@ -379,16 +379,18 @@ namespace KwlInbetriebnahme.Generic
                             case "IsZero":
                                 {
                                     string cv_value = crawler.RawValue(this.ParaId, this.ParaSubId, false);
+                                    uint cv_noFloat;
                                     if (cv_value.Contains("0x"))
                                         cv_value = cv_value.Remove(0, 2);
+                                    // The reverse of IsNotZero: zero only when the value is zero
+                                    // both as hex and as a float, so "1A" returns false.
+                                    uint.TryParse(cv_value, System.Globalization.NumberStyles.HexNumber, null, out cv_noFloat);
                                     float cv_withFloat;
-                                    // A failed parse leaves 0, so any text that is not a float
-                                    // counts as zero here. For example, "1A" returns true.
                                     float.TryParse(cv_value, out cv_withFloat);
 
                                     if (cv_value != null)
                                     {
-                                        if (cv_withFloat == 0) return true;
+                                        if (cv_withFloat == 0 && cv_noFloat == 0) return true;
                                     }
                                     break;
                                 }

@@ -86,13 +86,14 @@ namespace KwlInbetriebnahme.Model
                         break;
 
                     case "DuoCfgSensor2JaNein":
-                        // Here only "2" means yes, and "1" means no.
+                        // The read maps device "2" to "1", and a write leaves "2", so both
+                        // mean yes.
                         switch (RawValue)
                         {
                             case "0":
                                 return App.Instance.TryFindResource("nein") as String;
                             case "1":
-                                return App.Instance.TryFindResource("nein") as String;
+                                return App.Instance.TryFindResource("ja") as String;
                             case "2":
                                 return App.Instance.TryFindResource("ja") as String;
 
@@ -253,6 +254,7 @@ namespace KwlInbetriebnahme.Model
                             ProcessStartInfo startInfo = new ProcessStartInfo(RawValue);                            
                             process.StartInfo = startInfo;
                             process.Start();
+                            process.Dispose();
                         }
                         catch
                         {

@@ -94,8 +94,8 @@ namespace KwlInbetriebnahme.Model
             }
             // Hints are counted in array order. Bytes 0, 1, 3, 11 and anything above 18 are not
             // hints and do not advance the count. E.g. with {0,2,0,9,4} and Hinweis2, the 2 is
-            // hint 0 and the 9 writes "3". "0" is written only when no byte counts as a hint. If
-            // there are fewer hints than this slot's index, nothing is written.
+            // hint 0 and the 9 writes "3". "0" is written when there are no more hints than this
+            // slot's index, so the slot shows no hint that is no longer active.
             int numAktHints = 0;
             for (var xy = 0; xy < array.Length; xy++)
             {
@@ -283,8 +283,7 @@ namespace KwlInbetriebnahme.Model
                 }
             }
             // default bei
-            if (!(numAktHints>0))
-                WriteToRawValue("0");
+            WriteToRawValue("0");
         }
 
         #endregion

@@ -146,8 +146,8 @@ namespace KwlInbetriebnahme.ViewModel
         /// Builds a new stack with home and the connection view, so the UI starts over at the
         /// connect screen. The handler has to be attached to the new stack instance. SelectedView
         /// is raised by hand because the pushes happen before the handler is attached. The lost
-        /// unit's selection and home lists are dropped, so the connection screen shows no Back,
-        /// Home or OK, and the next connection lists its own unit's menu.
+        /// unit's selection, root and home lists are dropped, so the connection screen shows no
+        /// Back, Home or OK, and the next connection lists its own unit's menu.
         /// </summary>
         private void DeviceConnectionLost(object sender, EventArgs e)
         {
@@ -162,6 +162,7 @@ namespace KwlInbetriebnahme.ViewModel
             OnPropertyChanged("SelectedView");
 
             _selectedParameter = null;
+            RootGroupsParameter = null;
             HomeLeftGroupsParameter = null;
             HomeRightGroupsParameter = null;
             OnPropertyChanged("SelectedParameter");

@@ -106,6 +106,7 @@ namespace KwlInbetriebnahme.Tests
             var handler = (EventHandler)typeof(MainViewModel).GetMethod("DeviceConnectionLost", Intern).CreateDelegate(typeof(EventHandler), viewModel);
             model.OnDeviceConnectionLost = (s, e) => { handler(s, e); lost.Set(); };
             Assert.NotEmpty(viewModel.HomeLeftGroupsParameter);
+            Assert.NotEmpty(viewModel.RootGroupsParameter);
             Open("Einstellungen");
             Open("Bypass");
             Open("Bypassbetrieb");
@@ -124,6 +125,7 @@ namespace KwlInbetriebnahme.Tests
             viewModel.ViewStack.Pop();
             Assert.NotEmpty(viewModel.HomeLeftGroupsParameter);
             Assert.DoesNotContain(viewModel.HomeLeftGroupsParameter, p => model.CompleteParameterList.Any(q => ReferenceEquals(p, q)));
+            Assert.DoesNotContain(viewModel.RootGroupsParameter, p => model.CompleteParameterList.Any(q => ReferenceEquals(p, q)));
         }
 
         [Fact]

@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using HERMES.Interface;
 using KwlInbetriebnahme.Generic;
+using KwlInbetriebnahme.ViewModel;
 using Xunit;
 
 namespace KwlInbetriebnahme.Tests
@@ -52,10 +55,18 @@ namespace KwlInbetriebnahme.Tests
             const string serial = "40010120269999";
             KwlDataset.ExportDataStructure dataset = datasets.GetDatasetFromSerial(serial);
 
+            // The progress also goes to the view model, as Connect hands it on.
+            MainViewModel viewModel = SimulatedUnit.ViewModel(model);
+            var shown = (EventHandler)typeof(MainViewModel).GetMethod("FactorySettingsUploadProgressChange", BindingFlags.NonPublic | BindingFlags.Instance)
+                .CreateDelegate(typeof(EventHandler), viewModel);
+            List<string> raised = new List<string>();
+            viewModel.PropertyChanged += (sender, e) => raised.Add(e.PropertyName);
+
             List<double> values = new List<double>();
             FactorySettingsUpdateProgress last = null;
             model.OnFactoryDatasetUploadProgressChange = (sender, e) =>
             {
+                shown(sender, e);
                 last = (FactorySettingsUpdateProgress)sender;
                 values.Add(last.Progress.Value);
             };
@@ -70,6 +81,8 @@ namespace KwlInbetriebnahme.Tests
 
             Assert.Equal(FactorySettingsUpdateState_e.UPDATE_STATE_DONE, last.State);
             Assert.Equal(last.Progress.Maximum, (int)last.Progress.Value);
+            Assert.Equal(last.Progress.Maximum, viewModel.FactoryProgressMax);
+            Assert.Contains("FactoryProgressMax", raised);
             // One report at the start, one after each value, one at the end.
             Assert.Equal(dataset.Werte.Count + 2, values.Count);
         }

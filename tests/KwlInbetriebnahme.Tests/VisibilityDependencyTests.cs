@@ -29,6 +29,7 @@ namespace KwlInbetriebnahme.Tests
         [InlineData("IsNotZero", "1A", null, true)]
         [InlineData("IsNotZero", "0", null, false)]
         [InlineData("IsZero", "0", null, true)]
+        [InlineData("IsZero", "1A", null, false)]
         [InlineData("HasValue", "3", "3", true)]
         [InlineData("IsLower", "2", "3", true)]
         [InlineData("IsGreater", "2", "3", false)]
